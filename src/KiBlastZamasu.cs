@@ -1,0 +1,111 @@
+using UnityEngine;
+using MovementEffects;
+
+/// <summary>
+/// Accelerating shot that targets the opponent with a random vertical spread.
+/// </summary>
+public class KiBlastZamasu : BaseSkill {
+	[SerializeField]
+	private float moveSpeed = 500;
+
+	[SerializeField]
+	private float acc = 10;
+
+	[SerializeField]
+	private float lifeTime = 5.0f;
+
+	private float runTime;
+
+	private float currentSpd = 500;
+
+	private Transform m_Trans;
+
+	private bool m_IsCollider;
+
+	private HitData m_HitData;
+
+
+	public override void InitSkill(BaseCharacter owner_, bool isActive_ = true) {
+		base.InitSkill(owner_, isActive_);
+
+		m_HitData = m_Owner.GetHitData(HitDataIndexName.SPECIAL_SKILL_END);
+
+		if (m_Trans == null) {
+			m_Trans = transform;
+		}
+
+		currentSpd = moveSpeed;
+		runTime = 0.0f;
+		m_IsCollider = false;
+
+		Vector3 endPos = m_Owner.opponent.cacheTrans.position;
+		// The aim point varies by up to 10 units up or down, so repeated shots fan out around the
+		// opponent.
+		endPos.y += Random.Range(-10f, 10f);
+
+		Vector3 direction = endPos - m_Trans.position;
+		m_Trans.right = direction.normalized;
+	}
+
+	private void OnDespawned(PathologicalGames.SpawnPool pool)
+	{
+		// The impact effect is left behind only after a real collision, not when lifetime runs
+		// out.
+		if (m_IsCollider) {
+			Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
+			spawnGO.position = m_Trans.position;
+		}
+	}
+
+	protected override void _Update () {
+		if (endSkill) {
+			return;
+		}
+
+		currentSpd +=  acc * Time.deltaTime;
+		Vector3 moveNomarlize = m_Trans.right * currentSpd * Time.deltaTime;
+
+		CheckHit(moveNomarlize);
+
+		m_Trans.position += moveNomarlize;
+		runTime += Time.deltaTime;
+		if (runTime > lifeTime) {
+			endSkill = true;
+			GetDestroy();
+		}
+
+		base._Update();
+	}
+
+	/// <summary>
+	/// Casts along this frame's step before moving so a fast shot still registers thin targets.
+	/// </summary>
+	private void CheckHit(Vector2 move) {
+		RaycastHit2D hit =  Physics2D.Raycast(m_Trans.position, m_Trans.right, move.magnitude, (int)targetMask);
+		if (hit) {
+			m_IsCollider = true;
+			if (hit.collider.CompareTag("KI_MOVE")) {
+				BaseSkill skill = hit.collider.GetComponent<BaseSkill>();
+				if(skill != null) {
+					if (skill.skillType == KI_MOVE_TYPE.KI_NORMAL && skill.GetTeam() != m_Owner.team) {
+						skill.GetDestroy ();
+						GetDestroy();
+					}
+				}
+				return;
+			}
+
+			HitboxArea h = hit.collider.GetComponent<HitboxArea>();
+			if(h != null) {
+				h.parent.OnGetHit(m_HitData, m_Trans.position, m_Trans.right);
+			}
+			m_Owner.effectSpam.DespawnPrefab(m_Trans);
+		}
+	}
+
+	public override void GetDestroy ()
+	{
+		endSkill = true;
+		m_Owner.effectSpam.DespawnPrefab(m_Trans);
+	}
+}

@@ -1,0 +1,168 @@
+using UnityEngine;
+
+/// <summary>
+/// Light hit: a short push along the attacker's direction with a stun timer; sorting order is
+/// lowered as in the heavy hit.
+/// </summary>
+public class PlayerHitNormalState : BasicState
+{
+    private PlayerControl _parent;
+
+    private PushData movePushData;
+    private HitData hitData;
+    private Vector3 hitDirection;
+
+    private float _runStateTime;
+    private float _hitSpeed = 0;
+
+    #region constructor, destructor
+
+    public PlayerHitNormalState(PlayerControl fighter)
+    {
+        _stateID = StateID.HIT_NORMAL_STATE;
+        _parent = fighter;
+    }
+
+    #endregion
+
+    public override void EnterState(StateParam runData = null)
+    {
+        // Without a parameter only the direction is recomputed; hitData and movePushData keep
+        // their previous values.
+        if (runData != null)
+        {
+            var param = runData as HitSatetParam;
+            hitData = param.hitData;
+            movePushData = IngameGlobalSetting.I.GetMoveData(hitData.pushType);
+
+            hitDirection = param.atkDirection;
+        }
+        else
+        {
+            hitDirection = _parent.GetOpDirection() * -1;
+        }
+
+
+        _parent.ForceFacingEnemy();
+
+        // Hit animations other than HIT_BACK and HIT_UP leave the current animation playing.
+        if (hitData.hitAnimation == HitAnimation.HIT_BACK)
+        {
+            _parent.PlayAnimation(AnimationIndex.HIT_NORMAL_0);
+        }
+        else if (hitData.hitAnimation == HitAnimation.HIT_UP)
+        {
+            _parent.PlayAnimation(AnimationIndex.HIT_NORMAL_1);
+        }
+
+        // The push is rotated mirrored by facing, so a positive angle tilts the same way on screen
+        // whichever way the fighter faces.
+        if (hitData.pushDirection != 0)
+        {
+            var dic2D = hitDirection.ToVector2XY();
+            if (_parent.isFacingRight)
+            {
+                dic2D = dic2D.RotateDegrees(-hitData.pushDirection);
+
+            }
+            else
+            {
+                dic2D = dic2D.RotateDegrees(hitData.pushDirection);
+            }
+
+            // Converted back to a Vector3 with z 0, which keeps the move flat in 2D.
+            hitDirection = dic2D.ToVector3(0);
+        }
+
+        _hitSpeed = movePushData.speed;
+
+        _runStateTime = 0;
+
+        _parent.ghostEffect.SetSprSortingOrder(0);
+    }
+
+    public override void RefreshState(StateParam reloadData = null)
+    {
+        if (reloadData != null)
+        {
+            var param = reloadData as HitSatetParam;
+            hitData = param.hitData;
+            movePushData = IngameGlobalSetting.I.GetMoveData(hitData.pushType);
+
+            hitDirection = param.atkDirection;
+        }
+        else
+        {
+            hitDirection = _parent.GetOpDirection() * -1;
+        }
+
+        _parent.ForceFacingEnemy();
+
+        if (hitData.hitAnimation == HitAnimation.HIT_BACK)
+        {
+            _parent.PlayAnimation(AnimationIndex.HIT_NORMAL_0);
+        }
+        else if (hitData.hitAnimation == HitAnimation.HIT_UP)
+        {
+            _parent.PlayAnimation(AnimationIndex.HIT_NORMAL_1);
+        }
+
+        if (hitData.pushDirection != 0)
+        {
+            var dic2D = hitDirection.ToVector2XY();
+            if (_parent.isFacingRight)
+            {
+                dic2D = dic2D.RotateDegrees(-hitData.pushDirection);
+
+            }
+            else
+            {
+                dic2D = dic2D.RotateDegrees(hitData.pushDirection);
+            }
+
+            hitDirection = dic2D.ToVector3(0);
+        }
+
+        _hitSpeed = movePushData.speed;
+
+        _runStateTime = 0;
+    }
+
+    public override void ExcuseState()
+    {
+        // Move
+        if (_runStateTime < movePushData.pushTime)
+        {
+            var moveDistance = hitDirection * _hitSpeed * Time.deltaTime;
+            _parent.moveHandler.Move(moveDistance);
+
+            // Same exponential decay as the heavy hit, but without any wall, ceiling or landing
+            // handling.
+            if (_hitSpeed > 0)
+                _hitSpeed = _hitSpeed - movePushData.friction * _hitSpeed * Time.deltaTime;
+            else
+                _hitSpeed = 0;
+        }
+
+        // Update time
+        _runStateTime += Time.deltaTime;
+    }
+
+    public override void CheckNextState()
+    {
+        if (_parent.IsDead)
+        {
+            _parent.ChangeState(StateID.DEAD_STATE);
+        }
+        else if (_runStateTime > hitData.stunTime)
+        {
+            _parent.ChangeState(StateID.IDLE_STATE);
+        }
+
+    }
+
+    public override void ExitState()
+    {
+        _parent.ghostEffect.SetSprSortingOrder(2);
+    }
+}
