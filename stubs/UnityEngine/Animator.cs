@@ -1,0 +1,97 @@
+// Stand-in for the Unity engine's Animator. A RuntimeAnimatorController is a resource listing its
+// states; a state may list animation events. While a state plays, its time runs at speed (0 freezes
+// it), and each event passed is sent to the object as Unity sends animation events.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object
+    {
+        public List<AnimatorState> states = new List<AnimatorState>();
+    }
+
+    public class AnimatorState
+    {
+        public string name;
+        public float length = 1f;
+        public bool loop;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+    }
+
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public int intParameter;
+    }
+
+    public class Animator : Behaviour
+    {
+        public float speed = 1f;
+        private RuntimeAnimatorController _controller;
+        private AnimatorState _state;
+        private float _time;
+        private bool _fresh;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return _controller; }
+            set { _controller = value; _state = null; }
+        }
+
+        /// <summary>Stand-in only: the name of the playing state, for the host's screen.</summary>
+        public string CurrentStateName { get { return _state == null ? "" : _state.name; } }
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int hash = (int)2166136261;
+                foreach (char c in name) hash = (hash ^ c) * 16777619;
+                return hash;
+            }
+        }
+
+        public void Play(string stateName) { Play(StringToHash(stateName)); }
+
+        /// <summary>Plays a state from normalizedTime; without one, a state already playing goes on.</summary>
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            if (_controller == null) return;
+            AnimatorState state = _controller.states.Find(s => StringToHash(s.name) == stateNameHash);
+            if (state == null) return;
+            if (state == _state && float.IsNegativeInfinity(normalizedTime)) return;
+            _state = state;
+            _time = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime * state.length;
+            _fresh = true;
+        }
+
+        internal override void Tick(float deltaTime)
+        {
+            if (_state == null) return;
+            float from = _fresh ? _time - 1E-06f : _time;
+            _fresh = false;
+            AnimatorState state = _state;
+            float to = _time + deltaTime * speed;
+            if (to <= from) return;
+            if (state.loop && to >= state.length)
+            {
+                Fire(state, from, state.length);
+                if (_state != state) return;
+                from = -1E-06f;
+                to -= state.length;
+            }
+            else if (!state.loop) to = Mathf.Min(to, state.length);
+            _time = to;
+            Fire(state, from, to);
+        }
+
+        void Fire(AnimatorState state, float from, float to)
+        {
+            foreach (AnimationEvent e in state.events.ToArray())
+            {
+                if (e.time > from && e.time <= to && _state == state) gameObject.SendMessage(e.functionName, e.intParameter);
+            }
+        }
+    }
+}
