@@ -122,12 +122,12 @@ public class DragonPunch : BaseSkill {
 					continue;
 				}
 
-				// An enemy KI_ORIGIN shot is destroyed and the punch continues; touching a beam or
+				// An enemy KI_BLAST shot is destroyed and the punch continues; touching a beam or
 				// ball ends the punch and removes it one second later.
 				if (boxCastHits [i].collider.CompareTag ("KI_MOVE")) {
 					BaseSkill kiMove = boxCastHits [i].collider.GetComponent<BaseSkill> ();
 					if (kiMove != null) {
-						if (kiMove.skillType == KI_MOVE_TYPE.KI_ORIGIN && kiMove.GetTeam() != m_Owner.team) {
+						if (kiMove.skillType == KI_MOVE_TYPE.KI_BLAST && kiMove.GetTeam() != m_Owner.team) {
 							kiMove.GetDestroy ();
 						} else {
 							if (kiMove.skillType == KI_MOVE_TYPE.KI_BEAM) {

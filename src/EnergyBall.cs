@@ -102,7 +102,7 @@ public class EnergyBall : BaseSkill {
 				if (boxCastHits [i].collider.CompareTag ("KI_MOVE")) {
 					BaseSkill kiMove = boxCastHits [i].collider.GetComponent<BaseSkill> ();
 					if (kiMove != null) {
-						if (kiMove.skillType == KI_MOVE_TYPE.KI_ORIGIN && kiMove.GetTeam() != m_Owner.team) {
+						if (kiMove.skillType == KI_MOVE_TYPE.KI_BLAST && kiMove.GetTeam() != m_Owner.team) {
 							kiMove.GetDestroy ();
 						} else {
 							if (kiMove.skillType == KI_MOVE_TYPE.KI_BEAM) {

@@ -191,7 +191,7 @@ public class EnergyBeam : BaseSkill {
 					BaseSkill kiMove = boxCastHits [i].collider.GetComponent<BaseSkill> ();
 
 					if (kiMove != null) {
-						if (kiMove.skillType == KI_MOVE_TYPE.KI_ORIGIN) {
+						if (kiMove.skillType == KI_MOVE_TYPE.KI_BLAST) {
 							kiMove.GetDestroy ();
 						} else if (kiMove.skillType == KI_MOVE_TYPE.KI_BEAM && !isFoundOpponent) {
 

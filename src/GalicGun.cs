@@ -179,7 +179,7 @@ public class GalicGun : BaseSkill {
 				if (hits[i].collider.CompareTag("KI_MOVE")) {
 					BaseSkill skill = hits[i].collider.GetComponent<BaseSkill>();
 					if (skill != null) {
-						if (skill.skillType == KI_MOVE_TYPE.KI_NORMAL) {
+						if (skill.skillType == KI_MOVE_TYPE.KI_BLAST) {
 							skill.GetDestroy();
 						} else if (skill.skillType == KI_MOVE_TYPE.KI_BEAM) {
 							isHittingKiBeam = true;

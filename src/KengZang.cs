@@ -116,7 +116,7 @@ public class KengZang : BaseSkill {
 					if (skill != null) {
 						// Weaker shots are cancelled only if they belong to the other team; any
 						// beam, own or enemy, stops this ball.
-						if (skill.skillType == KI_MOVE_TYPE.KI_NORMAL && skill.GetTeam() != m_Owner.team) {
+						if (skill.skillType == KI_MOVE_TYPE.KI_BLAST && skill.GetTeam() != m_Owner.team) {
 							skill.GetDestroy();
 						} else if (skill.skillType == KI_MOVE_TYPE.KI_BEAM) {
 							endSkill = true;

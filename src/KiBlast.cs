@@ -79,7 +79,7 @@ public class KiBlast : BaseSkill {
 			if (hit.collider.CompareTag("KI_MOVE")) {
 				BaseSkill skill = hit.collider.GetComponent<BaseSkill>();
 				if(skill != null) {
-					if (skill.skillType == KI_MOVE_TYPE.KI_NORMAL && skill.GetTeam() != m_Owner.team) {
+					if (skill.skillType == KI_MOVE_TYPE.KI_BLAST && skill.GetTeam() != m_Owner.team) {
 						skill.GetDestroy ();
 	                    GetDestroy();
 					}

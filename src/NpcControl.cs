@@ -513,8 +513,8 @@ public class NpcControl : BaseCharacter
             OnGetBrokenHit(hitParam, hitPosition);
         }
 
-        // Any hit animation other than NORMAL shakes the camera.
-        if (hitData.hitAnimation != HitAnimationType.NORMAL)
+        // Any hit animation other than NONE shakes the camera.
+        if (hitData.hitAnimation != HitAnimation.NONE)
         {
             SingletonMono<InGameManager>.I.camControl.ShakeShort();
         }

@@ -15,6 +15,12 @@ public class PlayerAtkComboState : BasicState
     private bool _isHitBlock;
     private Vector2 _atkDirection;
 
+    public PlayerAtkComboState(PlayerControl fighter, StateID stateID)
+    {
+        _stateID = stateID;
+        _parent = fighter;
+    }
+
     /// <summary>
     /// Data index 0 to 3 follows the combo step, so atkData needs at least four entries.
     /// </summary>

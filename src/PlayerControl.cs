@@ -76,8 +76,8 @@ public class PlayerControl : BaseCharacter
         allState[(int)StateID.PUSH_MOVE_STATE] = new PlayerPushMoveState(this);
         allState[(int)StateID.BLOCK_STATE] = new PlayerBlockState(this);
         allState[(int)StateID.COUNTER_STATE] = new PlayerCounterState(this);
-        allState[(int)StateID.COUNTER_ACTIVED_STATE] = new PlayerCounterActiveState(this);
-        allState[(int)StateID.CHARGE_ENERGY_STATE] = new PlayerChargeEnergyState(this);
+        allState[(int)StateID.COUNTER_ACTIVE_STATE] = new PlayerCounterActiveState(this);
+        allState[(int)StateID.CHARGE_KI_STATE] = new PlayerChargeEnergyState(this);
         allState[(int)StateID.POWER_UP_STATE] = new PlayerPowerUpState(this);
         allState[(int)StateID.TRANSFORM_STATE] = new PlayerTransformState(this);
         allState[(int)StateID.DASH_ATTACK_STATE] = new PlayerDashAtkState(this);
@@ -87,9 +87,9 @@ public class PlayerControl : BaseCharacter
         allState[(int)StateID.ATTACK_COMBO_2_STATE] = new PlayerAtkComboState(this, StateID.ATTACK_COMBO_2_STATE);
         allState[(int)StateID.ATTACK_COMBO_3_STATE] = new PlayerAtkComboState(this, StateID.ATTACK_COMBO_3_STATE);
         allState[(int)StateID.ATTACK_STRONG_STATE] = new PlayerAtkStrongState(this);
-        allState[(int)StateID.NORMAL_SKILL_STATE] = new PlayerNormalSkillState(this);
-        allState[(int)StateID.ULTIMATE_SKILL_STATE] = new PlayerUltimateSkillState(this);
-        allState[(int)StateID.SPECIAL_SKILL_STATE] = new PlayerSpecialSkillState(this);
+        allState[(int)StateID.NORMAL_KI_SKILL_STATE] = new PlayerNormalSkillState(this);
+        allState[(int)StateID.ULTIMATE_KI_SKILL_STATE] = new PlayerUltimateSkillState(this);
+        allState[(int)StateID.SPECIAL_KI_SKILL_STATE] = new PlayerSpecialSkillState(this);
         allState[(int)StateID.HIT_NORMAL_STATE] = new PlayerHitNormalState(this);
         allState[(int)StateID.HIT_HARD_STATE] = new PlayerHitHardState(this);
         allState[(int)StateID.DEAD_STATE] = new PlayerDeadState(this);
@@ -549,9 +549,9 @@ public class PlayerControl : BaseCharacter
             OnGetBrokenHit(hitParam, hitPosition);
         }
 
-		// The camera shakes for any non-normal hit animation, even one that was blocked or
+		// The camera shakes for any hit animation other than NONE, even one that was blocked or
 		// countered.
-		if (hitData.hitAnimation != HitAnimation.NORMAL)
+		if (hitData.hitAnimation != HitAnimation.NONE)
 		{
 			SingletonMono<InGameManager>.I.camControl.ShakeShort();
 		}

@@ -96,7 +96,7 @@ public class PlayerDashState : BasicState
         {
             // A queued state, such as a dash attack or a counter, takes priority over returning to
             // idle.
-            if (_parent.queueState != StateID.NONE)
+            if (_parent.queueState != StateID.NULL_STATE)
             {
                 _parent.ChangeQueueState();
             }

@@ -16,6 +16,13 @@ public class YesNoDialogParams : DialogParams
     /// </summary>
     public Action<bool> _callback;
 
+    public YesNoDialogParams(string _title, string _msg, Action<bool> callback)
+    {
+        title = _title;
+        msg = _msg;
+        _callback = callback;
+    }
+
     public void myExit()
     {
     }

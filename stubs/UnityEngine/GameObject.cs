@@ -121,6 +121,15 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var found = new List<T>();
+            if (!includeInactive && !activeInHierarchy) return found.ToArray();
+            foreach (Component c in components) if (c is T t) found.Add(t);
+            foreach (Transform child in transform.children) found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+            return found.ToArray();
+        }
+
         public bool CompareTag(string value) { return tag == value; }
 
         /// <summary>Calls the named method on every script of this object, with the value when it takes one.</summary>

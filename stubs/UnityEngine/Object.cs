@@ -36,6 +36,15 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
+        /// <summary>Every component of the type on an active object.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (GameObject go in Engine.objects.ToArray())
+                if (go.activeInHierarchy) foreach (Component c in go.components) if (c is T t) found.Add(t);
+            return found.ToArray();
+        }
+
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;

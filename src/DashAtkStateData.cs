@@ -1,0 +1,11 @@
+/// <summary>
+/// The dash attack.
+/// </summary>
+[System.Serializable]
+public class DashAtkStateData
+{
+    public float dashTime;
+    public float kiCost;
+    public float changeTime;
+    public float endTime;
+}

@@ -1,0 +1,9 @@
+public class PushMoveSatetParam : StateParam
+{
+    public PushType movePushType;
+
+    public PushMoveSatetParam(PushType _movePushType)
+    {
+        movePushType = _movePushType;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the parameters handed to EnterState and RefreshState.
+/// </summary>
+public class StateParam
+{
+}
