@@ -65,11 +65,14 @@ namespace PathologicalGames
             return Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
         }
 
-        public AudioSource Spawn(AudioSource prefab) { return Spawn(prefab.transform).GetComponent<AudioSource>(); }
+        public AudioSource Spawn(AudioSource prefab) { return Spawn(prefab, prefab.transform.localPosition, prefab.transform.localRotation); }
 
+        /// <summary>Spawns an audio source and plays it.</summary>
         public AudioSource Spawn(AudioSource prefab, Vector3 pos, Quaternion rot)
         {
-            return Spawn(prefab.transform, pos, rot).GetComponent<AudioSource>();
+            AudioSource source = Spawn(prefab.transform, pos, rot).GetComponent<AudioSource>();
+            source.Play();
+            return source;
         }
 
         public void Despawn(Transform instance)

@@ -24,7 +24,7 @@ namespace UnityEngine
 
         internal virtual void Activated()
         {
-            if (awoken) return;
+            if (awoken || destroyed || owner.destroyed) return;
             awoken = true;
             if (this is MonoBehaviour) Engine.Call(this, "Awake", null);
         }

@@ -44,6 +44,13 @@ namespace UnityEngine
             RefreshActive();
         }
 
+        /// <summary>Makes a new object inactive without messages, while Instantiate builds it.</summary>
+        internal void Suspend()
+        {
+            activeSelfValue = false;
+            _activeInHierarchy = false;
+        }
+
         internal void RefreshActive()
         {
             Transform p = transform.parent;

@@ -70,7 +70,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             var go = new GameObject(src.name, src.transform is RectTransform ? typeof(RectTransform) : null);
-            go.activeSelfValue = false;
+            go.Suspend();
             go.layer = src.layer;
             go.tag = src.tag;
             map[src] = go;
@@ -104,7 +104,11 @@ namespace UnityEngine
                 {
                     if (f.IsDefined(typeof(System.NonSerializedAttribute), false)) continue;
                     if (!engineType && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                    object value = Remap(f.GetValue(src), map);
+                    // Unity's serializer never leaves a serialized array or list null
+                    if (value == null && !engineType && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                        value = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType);
+                    f.SetValue(dst, value);
                 }
             }
         }

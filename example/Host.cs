@@ -1,0 +1,139 @@
+// The host: it does the Unity player's part. It builds the scenes, runs the frames, takes the touch
+// controls and clicks from standard input, and prints what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using ControlFreak2;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Host
+{
+    public const float FrameTime = 1f / 60f;
+    static readonly Assembly Game = typeof(GameManager).Assembly;
+
+    public static void Main()
+    {
+        Boot();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length == 0) continue;
+            try { Console.WriteLine(Run(line)); }
+            catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); Console.Error.WriteLine(e); }
+        }
+    }
+
+    /// <summary>Starts the game as the player does: a fresh world, then MainScene.</summary>
+    public static void Boot()
+    {
+        Engine.Reset();
+        Scenes.Register();
+        SceneManager.Load(SceneIndex.MainScene);
+    }
+
+    public static void Wait(float seconds)
+    {
+        int frames = (int)Math.Round(seconds / FrameTime);
+        for (int i = 0; i < frames; i++) Engine.Frame(FrameTime);
+    }
+
+    /// <summary>Runs one command line and returns what it printed.</summary>
+    public static string Run(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.Length > 1 ? words[1] : null;
+        switch (words[0])
+        {
+            case "wait":
+                Wait(float.Parse(arg, CultureInfo.InvariantCulture));
+                return "waited " + arg + " s";
+            case "click":
+                return Click(arg, words.Length > 2 ? words[2] : null);
+            case "hold":
+                CF2Input.SetButton(arg, true);
+                return "holding " + arg;
+            case "release":
+                CF2Input.SetButton(arg, false);
+                return "released " + arg;
+            case "tap":
+                CF2Input.SetButton(arg, true);
+                Engine.Frame(FrameTime);
+                CF2Input.SetButton(arg, false);
+                return "tapped " + arg;
+            case "stick":
+                CF2Input.SetAxis("Horizontal", float.Parse(arg, CultureInfo.InvariantCulture));
+                CF2Input.SetAxis("Vertical", float.Parse(words[2], CultureInfo.InvariantCulture));
+                return "stick " + arg + " " + words[2];
+            case "screen":
+                return Screen();
+            default:
+                return "unknown command " + words[0];
+        }
+    }
+
+    /// <summary>The active components of the game's type of that name, in creation order.</summary>
+    public static List<Component> Find(string typeName)
+    {
+        Type type = Game.GetType(typeName) ?? throw new ArgumentException("no type " + typeName);
+        return UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ToList();
+    }
+
+    /// <summary>Type.Method [arg] calls a public method of the active component; Type#n.Field presses
+    /// the button in that field of the n-th active component (from 0).</summary>
+    static string Click(string target, string arg)
+    {
+        string[] parts = target.Split('.');
+        string[] typeAndIndex = parts[0].Split('#');
+        List<Component> found = Find(typeAndIndex[0]);
+        int index = typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0;
+        if (found.Count <= index) return "nothing to click: no active " + parts[0];
+        Component c = found[index];
+        if (typeAndIndex.Length > 1)
+        {
+            var button = (Button)c.GetType().GetField(parts[1]).GetValue(c);
+            button.onClick.Invoke();
+            return "clicked " + target;
+        }
+        MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
+        ParameterInfo[] ps = m.GetParameters();
+        object[] args = ps.Length == 0 ? null : new[] { ps[0].ParameterType == typeof(int) ? (object)int.Parse(arg) : arg };
+        m.Invoke(c, args);
+        return "clicked " + target + (arg == null ? "" : " " + arg);
+    }
+
+    static bool Hidden(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            Canvas canvas = t.GetComponent<Canvas>();
+            if ((canvas != null && !canvas.enabled) || t.localScale.x == 0) return true;
+        }
+        return false;
+    }
+
+    /// <summary>The current view and open dialogs, every Text, every Image and sprite shown, and the fighters.</summary>
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        foreach (View v in Find("View")) sb.AppendLine("view: " + v.viewID);
+        foreach (BaseDialog d in Find("BaseDialog")) if (!Hidden(d.gameObject)) sb.AppendLine("dialog: " + d.dialogID);
+        foreach (GameObject go in Engine.ActiveObjects())
+        {
+            if (Hidden(go)) continue;
+            Text text = go.GetComponent<Text>();
+            if (text != null && text.enabled && text.text.Length > 0) sb.AppendLine("  " + go.name + ": " + text.text);
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.sprite != null) sb.AppendLine("  " + go.name + " [" + image.sprite.name + "]");
+            SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+            if (sprite != null && sprite.enabled && sprite.sprite != null) sb.AppendLine("  " + go.name + " <" + sprite.sprite.name + ">");
+        }
+        foreach (BaseCharacter f in Find("BaseCharacter"))
+            sb.AppendLine(string.Format("fighter {0}: {1} HP {2}/{3} KI {4:0}", f.name, f.animator.CurrentStateName, (int)f.HP, (int)f.maxHP, f.KI));
+        return sb.ToString().TrimEnd();
+    }
+}
