@@ -83,13 +83,13 @@ public static class Host
         return UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ToList();
     }
 
-    /// <summary>Type.Method [arg] calls a public method of the active component; Type#n.Field presses
-    /// the button in that field of the n-th active component (from 0).</summary>
+    /// <summary>Type.Method [arg] calls a public method of the active component on screen; Type#n.Field
+    /// presses the button in that field of the n-th one (from 0).</summary>
     static string Click(string target, string arg)
     {
         string[] parts = target.Split('.');
         string[] typeAndIndex = parts[0].Split('#');
-        List<Component> found = Find(typeAndIndex[0]);
+        List<Component> found = Find(typeAndIndex[0]).Where(c => !Hidden(c.gameObject)).ToList();
         int index = typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0;
         if (found.Count <= index) return "nothing to click: no active " + parts[0];
         Component c = found[index];

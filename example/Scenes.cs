@@ -121,14 +121,18 @@ public static class Scenes
     {
         Transform group = Prefab("UI/" + ViewGroupIndex.MainViewGroup).transform;
         View<View>(ViewIndex.EmptyView, group);
-        View<MenuView>(ViewIndex.MenuView, group);
+        MenuView menu = View<MenuView>(ViewIndex.MenuView, group);
+        foreach (string button in new[] { "PLAY", "SETTING", "SHOP", "CREDIT" })
+            Label("BTN_" + button, menu.transform, button);
 
         SelectModeView mode = View<SelectModeView>(ViewIndex.SelectModeView, group);
-        foreach (string field in new[] { "LBL_MONEY", "LBL_MODE_NAME", "LBL_REWARD", "LBL_RULE", "LBL_DIFF" })
+        foreach (string field in new[] { "LBL_MONEY", "LBL_MODE_NAME", "LBL_REWARD", "LBL_RULE" })
             Set(mode, field, Label(field, mode.transform));
         Set(mode, "IMG_BTN_MODE", Many(5, i => Mark("BTN_" + (GameMode)i, mode.transform, "btn_mode")));
         Set(mode, "choosedColor", new Color(1, 0.8f, 0));
-        Set(mode, "BTN_DIFF", Go("BTN_DIFF", mode.transform));
+        GameObject diffButton = Go("BTN_DIFF", mode.transform);
+        Set(mode, "BTN_DIFF", diffButton);
+        Set(mode, "LBL_DIFF", Label("LBL_DIFF", diffButton.transform));
 
         SettingView setting = View<SettingView>(ViewIndex.SettingView, group);
         foreach (string field in new[] { "SOUND_LBL", "MUSIC_LBL", "DIFF_LBL" })
@@ -146,7 +150,8 @@ public static class Scenes
         shop.shopItem = ShopItemPrefab();
         Set(shop, "warriorAvatarPack", new SpriteAtlas());
 
-        View<IAPShopView>(ViewIndex.IAPShopView, group).LBL_MONEY = Label("LBL_MONEY", group.Find("IAPShopView"));
+        IAPShopView iap = View<IAPShopView>(ViewIndex.IAPShopView, group);
+        iap.LBL_MONEY = Label("LBL_MONEY", iap.transform);
 
         VersusView versus = View<VersusView>(ViewIndex.VersusView, group);
         versus.warriorListRoot = (RectTransform)Go("WarriorList", versus.transform).transform;
