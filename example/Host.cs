@@ -55,12 +55,14 @@ public static class Host
             case "click":
                 return Click(arg, words.Length > 2 ? words[2] : null);
             case "hold":
+                if (Covered(arg)) return arg + " is not on screen";
                 CF2Input.SetButton(arg, true);
                 return "holding " + arg;
             case "release":
                 CF2Input.SetButton(arg, false);
                 return "released " + arg;
             case "tap":
+                if (Covered(arg)) return arg + " is not on screen";
                 CF2Input.SetButton(arg, true);
                 Engine.Frame(FrameTime);
                 CF2Input.SetButton(arg, false);
@@ -104,6 +106,14 @@ public static class Host
         object[] args = ps.Length == 0 ? null : new[] { ps[0].ParameterType == typeof(int) ? (object)int.Parse(arg) : arg };
         m.Invoke(c, args);
         return "clicked " + target + (arg == null ? "" : " " + arg);
+    }
+
+    /// <summary>A touch button that the controls show and hide, hidden now, cannot be pressed.</summary>
+    static bool Covered(string button)
+    {
+        InputGUIHandle controls = UnityEngine.Object.FindObjectsOfType<InputGUIHandle>().FirstOrDefault();
+        Transform shown = controls == null ? null : controls.transform.Find(button);
+        return shown != null && !shown.gameObject.activeSelf;
     }
 
     static bool Hidden(GameObject go)

@@ -90,11 +90,12 @@ public static class Prefabs
         T beam = Skill<T>(name, KI_MOVE_TYPE.KI_BEAM, new Vector2(1, 40));
         Set(beam, "height", 40f);
         Set(beam, "moveSpeed", 400f);
-        Set(beam, "startPoint", Go("Start", beam.transform).transform);
-        Set(beam, "midPoint", Add<SpriteRenderer>("Mid", beam.transform).transform);
-        Set(beam, "endPoint", Add<SpriteRenderer>("End", beam.transform).transform);
-        foreach (string part in new[] { "Mid", "End" })
-            beam.transform.Find(part).GetComponent<SpriteRenderer>().sprite = new Sprite("beam_" + part.ToLower());
+        foreach (string part in new[] { "Start", "Mid", "End" })
+        {
+            SpriteRenderer sprite = Add<SpriteRenderer>(part, beam.transform);
+            sprite.sprite = new Sprite("beam_" + part.ToLower());
+            Set(beam, part.ToLower() + "Point", sprite.transform);
+        }
         return beam;
     }
 }

@@ -20,10 +20,10 @@ public class BOTControl : MonoBehaviour
     private NpcControl _npc;
     private GAME_DIFFICULT _diff;
     private float _thinkTimer;
-    private float _blockTimer;
+    private float _blockUntil;
     private bool _alertCounter;
 
-    public bool blockHold { get { return _blockTimer > 0; } }
+    public bool blockHold { get { return Time.time < _blockUntil; } }
 
     /// <summary>
     /// True while the task needs KI charged first: charging itself, the strong attack, the ultimate
@@ -90,13 +90,14 @@ public class BOTControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The opponent entered stateID: an attack started near the bot may be blocked or countered.
+    /// The opponent entered stateID: an attack started near the bot may be blocked or countered,
+    /// unless the bot is switched off.
     /// </summary>
     public void Alert(StateID stateID)
     {
         bool isAttack = stateID == StateID.ATTACK_COMBO_0_STATE || stateID == StateID.ATTACK_STRONG_STATE
             || stateID == StateID.PUSH_MOVE_STATE || stateID == StateID.DASH_ATTACK_STATE;
-        if (!isAttack || _npc.IsDead || Vector3.Distance(_npc.cacheTrans.position, _npc.opponent.cacheTrans.position) > NearDistance)
+        if (!enabled || !isAttack || _npc.IsDead || Vector3.Distance(_npc.cacheTrans.position, _npc.opponent.cacheTrans.position) > NearDistance)
         {
             return;
         }
@@ -104,7 +105,7 @@ public class BOTControl : MonoBehaviour
         {
             if (Random.value < 0.5f)
             {
-                _blockTimer = BlockTime;
+                _blockUntil = Time.time + BlockTime;
             }
             else
             {
@@ -127,7 +128,6 @@ public class BOTControl : MonoBehaviour
         {
             return;
         }
-        _blockTimer -= Time.deltaTime;
         _thinkTimer -= Time.deltaTime;
         if (_thinkTimer <= 0)
         {

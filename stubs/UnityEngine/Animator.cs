@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's Animator. A RuntimeAnimatorController is a resource listing its
-// states; a state may list animation events. While a state plays, its time runs at speed (0 freezes
-// it), and each event passed is sent to the object as Unity sends animation events.
+// states, the first being the default; a state may list animation events and curves. While a state
+// plays, its time runs at speed (0 freezes it), each event passed is sent to the object as Unity
+// sends animation events, and each curve sets a float field of a component below the animator.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -16,6 +18,29 @@ namespace UnityEngine
         public float length = 1f;
         public bool loop;
         public List<AnimationEvent> events = new List<AnimationEvent>();
+        public List<AnimationCurve> curves = new List<AnimationCurve>();
+    }
+
+    /// <summary>A float field of a component (by type name) on the child at path, keyed by [time, value] pairs.</summary>
+    public class AnimationCurve
+    {
+        public string path;
+        public string component;
+        public string field;
+        public List<float[]> keys = new List<float[]>();
+
+        internal float Evaluate(float time)
+        {
+            for (int i = 1; i < keys.Count; i++)
+            {
+                if (time <= keys[i][0])
+                {
+                    float k = (time - keys[i - 1][0]) / (keys[i][0] - keys[i - 1][0]);
+                    return keys[i - 1][1] + (keys[i][1] - keys[i - 1][1]) * Mathf.Clamp01(k);
+                }
+            }
+            return keys[keys.Count - 1][1];
+        }
     }
 
     public class AnimationEvent
@@ -68,6 +93,7 @@ namespace UnityEngine
 
         internal override void Tick(float deltaTime)
         {
+            if (_state == null && _controller != null && _controller.states.Count > 0) Play(StringToHash(_controller.states[0].name));
             if (_state == null) return;
             float from = _fresh ? _time - 1E-06f : _time;
             _fresh = false;
@@ -84,6 +110,15 @@ namespace UnityEngine
             else if (!state.loop) to = Mathf.Min(to, state.length);
             _time = to;
             Fire(state, from, to);
+            foreach (AnimationCurve curve in state.curves) Apply(curve, curve.Evaluate(_time));
+        }
+
+        void Apply(AnimationCurve curve, float value)
+        {
+            Transform target = transform.Find(curve.path);
+            Component c = target == null ? null : target.gameObject.components.Find(x => x.GetType().Name == curve.component);
+            FieldInfo f = c?.GetType().GetField(curve.field);
+            if (f != null) f.SetValue(c, value);
         }
 
         void Fire(AnimatorState state, float from, float to)

@@ -1,0 +1,33 @@
+// Enters a fight through the menus as the player does.
+using UnityEngine;
+
+static class Fight
+{
+    /// <summary>Versus from a new start: P1 and P2 by their place in the warrior list, then the map.</summary>
+    public static void Versus(int p1, int p2, int map = 0, int seed = 1, bool passive = false)
+    {
+        Game.StartNew(seed);
+        Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnGo", "wait 1",
+            "click CharacterItem#" + p1 + ".BTN_CHOOSE", "click VersusView.OnDone",
+            "click CharacterItem#" + p2 + ".BTN_CHOOSE", "click VersusView.OnDone", "wait 1",
+            "click StageItem#" + map + ".BTN_CHOOSE", "click VersusView.OnDone");
+        Started(passive);
+    }
+
+    /// <summary>Waits through the loading and READY, FIGHT until both fighters act; a passive bot
+    /// chooses nothing, so the NPC stands still.</summary>
+    public static void Started(bool passive = false)
+    {
+        Game.Do("wait 1.5");
+        if (passive)
+        {
+            Npc.botControl.enabled = false;
+            Npc.botControl.task = TaskIndex.None;
+        }
+        while (Player == null || Player.currentState is NullState) Host.Wait(0.1f);
+    }
+
+    public static PlayerControl Player { get { return Object.FindObjectsOfType<PlayerControl>().Length == 1 ? Object.FindObjectsOfType<PlayerControl>()[0] : null; } }
+
+    public static NpcControl Npc { get { return Object.FindObjectsOfType<NpcControl>()[0]; } }
+}
