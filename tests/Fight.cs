@@ -27,6 +27,21 @@ static class Fight
         while (Player == null || Player.currentState is NullState) Host.Wait(0.1f);
     }
 
+    /// <summary>The loser's HP runs out, then the end of the fight plays until RewardView shows.</summary>
+    public static string KO(BaseCharacter loser)
+    {
+        loser.HP = 0;
+        return Game.Do("wait 8", "screen");
+    }
+
+    /// <summary>Walks the player up to the NPC.</summary>
+    public static void Close()
+    {
+        Game.Do("stick 1 0");
+        while (Npc.transform.position.x - Player.transform.position.x > 50) Host.Wait(0.05f);
+        Game.Do("stick 0 0", "wait 0.1");
+    }
+
     public static PlayerControl Player { get { return Object.FindObjectsOfType<PlayerControl>().Length == 1 ? Object.FindObjectsOfType<PlayerControl>()[0] : null; } }
 
     public static NpcControl Npc { get { return Object.FindObjectsOfType<NpcControl>()[0]; } }
