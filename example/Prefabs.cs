@@ -63,8 +63,8 @@ public static class Prefabs
         GameObject hitbox = Go("HITBOX", root.transform, typeof(HitboxArea), typeof(BoxCollider2D));
         hitbox.layer = hitboxLayer;
         hitbox.GetComponent<HitboxArea>().parent = (BaseCharacter)root.GetComponent(control);
-        hitbox.GetComponent<BoxCollider2D>().size = new Vector2(40, 80);
-        hitbox.GetComponent<BoxCollider2D>().offset = new Vector2(0, 40);
+        hitbox.GetComponent<BoxCollider2D>().size = new Vector2(40, 100);
+        hitbox.GetComponent<BoxCollider2D>().offset = new Vector2(0, 30);
     }
 
     static void Effect(string name, bool isParticle)

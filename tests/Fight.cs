@@ -4,10 +4,12 @@ using UnityEngine;
 static class Fight
 {
     /// <summary>Versus from a new start: P1 and P2 by their place in the warrior list, then the map.</summary>
-    public static void Versus(int p1, int p2, int map = 0, int seed = 1, bool passive = false)
+    public static void Versus(int p1, int p2, int map = 0, int seed = 1, bool passive = false, int diffClicks = 0)
     {
         Game.StartNew(seed);
-        Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnGo", "wait 1",
+        Game.Do("click MenuView.OnPlay", "wait 1");
+        for (int i = 0; i < diffClicks; i++) Game.Do("click SelectModeView.OnChangeDiff");
+        Game.Do("click SelectModeView.OnGo", "wait 1",
             "click CharacterItem#" + p1 + ".BTN_CHOOSE", "click VersusView.OnDone",
             "click CharacterItem#" + p2 + ".BTN_CHOOSE", "click VersusView.OnDone", "wait 1",
             "click StageItem#" + map + ".BTN_CHOOSE", "click VersusView.OnDone");

@@ -1,0 +1,170 @@
+// The rules the fight rests on: hit reactions, death and the win, the bot's pace, every skill and
+// the beam duel.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FightRuleTests
+{
+    static PlayerControl P { get { return Fight.Player; } }
+    static NpcControl N { get { return Fight.Npc; } }
+
+    static void Place(float px, float nx, float y)
+    {
+        P.transform.position = new Vector3(px, y, 0);
+        N.transform.position = new Vector3(nx, y, 0);
+    }
+
+    [Fact]
+    public void HardHitsBounceOffWallAndSkyWhileBlockAndCounterStopTheOthers()
+    {
+        Fight.Versus(0, 1, passive: true);
+        Place(300, 380, 0);
+        N.OnGetHit(P.GetHitData(HitDataIndexName.STRONG_ATK_END), N.transform.position, Vector3.right);
+        Assert.Equal(StateID.HIT_HARD_STATE, N.currentStateID);
+        float maxX = 0;
+        for (int i = 0; i < 20; i++) { Host.Wait(0.02f); maxX = Mathf.Max(maxX, N.transform.position.x); }
+        Assert.Equal(400, maxX);
+        Assert.True(N.transform.position.x < 390);
+
+        Game.Do("wait 1");
+        Place(20, 100, 290);
+        N.OnGetHit(P.GetHitData(HitDataIndexName.STRONG_ATK_END), N.transform.position, Vector3.right);
+        Game.Do("wait 0.3");
+        Assert.True(N.transform.position.y < 290);
+        Assert.True(N.moveHandler.HitSky || N.transform.position.y < 300);
+
+        Game.Do("wait 1");
+        N.ChangeState(StateID.BLOCK_STATE);
+        int hp = N.HP;
+        N.OnGetHit(P.GetHitData(HitDataIndexName.ATK_COMBO_1), N.transform.position, Vector3.right);
+        Assert.Equal(StateID.BLOCK_STATE, N.currentStateID);
+        Assert.Equal(hp, (int)N.HP);
+        N.OnGetHit(P.GetHitData(HitDataIndexName.DASH_ATK), N.transform.position, Vector3.right);
+        Assert.Equal(StateID.HIT_NORMAL_STATE, N.currentStateID);
+        Assert.Equal(hp - 20, (int)N.HP);
+
+        Game.Do("wait 1");
+        N.ChangeState(StateID.COUNTER_STATE);
+        hp = P.HP;
+        N.OnGetHit(P.GetHitData(HitDataIndexName.ATK_COMBO_1), N.transform.position, Vector3.right);
+        Assert.Equal(StateID.COUNTER_ACTIVE_STATE, N.currentStateID);
+        Assert.Equal(hp - 10, (int)P.HP);
+        Assert.Equal(StateID.HIT_NORMAL_STATE, P.currentStateID);
+    }
+
+    [Fact]
+    public void DeathEndsTheFightWithTheWinPoseAndTheCameraOnBothEnds()
+    {
+        Fight.Versus(0, 1, passive: true);
+        Fight.Close();
+        N.HP = 5;
+        Game.Do("tap ATK", "wait 0.2");
+        Assert.Equal(StateID.DEAD_STATE, N.currentStateID);
+        Assert.Equal("dead", N.animator.CurrentStateName);
+        Assert.Equal(StateID.WIN_STATE, P.currentStateID);
+        Assert.Equal("win", P.animator.CurrentStateName);
+        Assert.True(GameManager.I.isWin);
+        Transform camera = InGameManager.I.camControl.transform;
+        Assert.InRange(camera.position.x, N.transform.position.x - 5, N.transform.position.x + 5);
+        Assert.Contains("WIN [win]", Game.Do("wait 2.5", "screen"));
+        Game.Do("wait 3");
+        Assert.InRange(camera.position.x, P.transform.position.x - 5, P.transform.position.x + 5);
+        Assert.Contains("view: RewardView", Game.Do("wait 3", "screen"));
+
+        Fight.Versus(0, 1, passive: true);
+        P.HP = 0;
+        Assert.Contains("LOSE [lose]", Game.Do("wait 2.5", "screen"));
+        Assert.Equal(StateID.DEAD_STATE, P.currentStateID);
+        Assert.Equal(StateID.WIN_STATE, N.currentStateID);
+        Assert.False(GameManager.I.isWin);
+    }
+
+    static int BotActions(int diffClicks)
+    {
+        Fight.Versus(0, 1, seed: 7, diffClicks: diffClicks);
+        int actions = 0;
+        StateID last = N.currentStateID;
+        for (int i = 0; i < 600; i++)
+        {
+            Host.Wait(1f / 60);
+            if (N.currentStateID != last && N.currentStateID != StateID.IDLE_STATE) actions++;
+            last = N.currentStateID;
+        }
+        return actions;
+    }
+
+    [Fact]
+    public void BotActsMoreOftenOnHardThanOnEasy()
+    {
+        int hard = BotActions(1);
+        int easy = BotActions(2);
+        Assert.Equal(GAME_DIFFICULT.EASY, GameManager.I.gameDiff);
+        Assert.True(hard > easy, hard + " actions on hard, " + easy + " on easy");
+    }
+
+    [Fact]
+    public void EverySkillFiresAndHits()
+    {
+        var seen = new HashSet<string>();
+        for (int warrior = 0; warrior < 7; warrior++)
+        {
+            Fight.Versus(warrior, 7, passive: true);
+            int hp = N.HP;
+            Watch(seen, "tap KI");
+            Assert.True(N.HP < hp, P.name + " ki shot");
+            hp = N.HP;
+            P.KI = 60;
+            Watch(seen, "tap SPECIAL");
+            Assert.True(N.HP < hp, P.name + " special");
+            hp = N.HP;
+            P.KI = 90;
+            Watch(seen, "hold CHARGE", "wait 0.3", "tap KI", "release CHARGE");
+            Assert.True(N.HP < hp, P.name + " ultimate");
+        }
+        Assert.Equal(new[] { "BigBang", "BigKiblast", "DragonPunch", "EnergyBall", "EnergyBeam", "GalicGun", "KengZang",
+            "KiBlast", "KiBlastSpecial", "KiBlastZamasu", "KiGhostSpecial" }, seen.OrderBy(n => n));
+    }
+
+    static void Watch(HashSet<string> seen, params string[] commands)
+    {
+        Game.Do(commands);
+        for (int i = 0; i < 80; i++)
+        {
+            Host.Wait(0.05f);
+            foreach (BaseSkill skill in UnityEngine.Object.FindObjectsOfType<BaseSkill>()) seen.Add(skill.GetType().Name);
+        }
+    }
+
+    [Fact]
+    public void BeamsThatMeetStartThePowerBarDuelAndTheLoserTakesTheHit()
+    {
+        Fight.Versus(0, 1, passive: true);
+        P.KI = 90;
+        N.KI = 90;
+        Game.Do("hold CHARGE", "wait 0.3", "tap KI", "release CHARGE", "wait 0.9");
+        N.botControl.task = TaskIndex.WantToUltimateMove;
+        PowerBar bar = InGameGUI.I.powerBar;
+        for (int i = 0; i < 100 && !bar.gameObject.activeSelf; i++) Host.Wait(0.05f);
+        Assert.True(bar.gameObject.activeSelf);
+        Game.Do("wait 0.1");
+        float fill = bar.IMG_BAR.fillAmount;
+        Game.Do("wait 0.2");
+        Assert.NotEqual(fill, bar.IMG_BAR.fillAmount);
+        while (bar.IMG_BAR.fillAmount > 0.3f) Host.Wait(1f / 60);
+        Game.Do("click PowerBar.OnClickBar", "wait 0.5");
+        Assert.Equal("LOSE", bar.LBL_RESULT.text);
+        Assert.Matches("^[0-9]+ VS [0-9]+$", bar.LBL_SCORE.text);
+        EnergyBeam beam = UnityEngine.Object.FindObjectsOfType<EnergyBeam>().Single();
+        Game.Do("wait 0.55");
+        float length = beam.GetBeamEndPoint().x - beam.transform.position.x;
+        Game.Do("wait 0.1");
+        Assert.True(beam.GetBeamEndPoint().x - beam.transform.position.x < length - 10);
+        Game.Do("wait 0.5");
+        Assert.Equal(StateID.HIT_HARD_STATE, P.currentStateID);
+        Assert.Equal(1000 - 100, (int)P.HP);
+        Assert.False(bar.gameObject.activeSelf);
+    }
+}
