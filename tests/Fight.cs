@@ -20,13 +20,13 @@ static class Fight
     /// chooses nothing, so the NPC stands still.</summary>
     public static void Started(bool passive = false)
     {
-        Game.Do("wait 1.5");
+        for (int i = 0; i < 100 && Object.FindObjectsOfType<NpcControl>().Length == 0; i++) Host.Wait(0.1f);
         if (passive)
         {
             Npc.botControl.enabled = false;
             Npc.botControl.task = TaskIndex.None;
         }
-        while (Player == null || Player.currentState is NullState) Host.Wait(0.1f);
+        for (int i = 0; i < 100 && Player.currentState is NullState; i++) Host.Wait(0.1f);
     }
 
     /// <summary>The loser's HP runs out, then the end of the fight plays until RewardView shows.</summary>
