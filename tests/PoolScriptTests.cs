@@ -36,7 +36,7 @@ public class PoolScriptTests
 
     static GameObject[] Instances(SpawnPool pool)
     {
-        return Enumerable.Range(0, pool.transform.childCount).Select(i => pool.transform.GetChild(i).gameObject).ToArray();
+        return pool.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == pool.transform).Select(t => t.gameObject).ToArray();
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutQuad, InOutCubic, InOutQuart, InOutQuint }
+    public enum Ease { OutQuad, InOutCubic, InOutQuart, InOutQuint }
 
     public delegate void TweenCallback();
 
@@ -51,7 +51,6 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: return k;
                 case Ease.InOutCubic: return InOut(k, 3);
                 case Ease.InOutQuart: return InOut(k, 4);
                 case Ease.InOutQuint: return InOut(k, 5);

@@ -12,7 +12,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float pitch = 1f;
         public float volume = 1f;
-        public bool mute;
         public bool loop;
         public bool isPlaying { get; private set; }
         private bool _paused;

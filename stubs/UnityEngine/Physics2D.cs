@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         internal Vector2 Center { get { return transform.TransformPoint(offset); } }
         internal float Angle { get { return transform.WorldAngle; } }

@@ -14,8 +14,6 @@ namespace UnityEngine
         private float _localAngle;
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform root
         {
