@@ -81,6 +81,7 @@ public class GameManager : SingletonMono<GameManager>
         }
         else if (gameMode == GameMode.BOSS)
         {
+            // power_id names the warrior the player meets the boss with.
             ConfigBossRecord boss = ConfigDataManager.configBoss.GetRecord(DataManager.I.saveData.bossData.bossID);
             npc_id = boss.boss_id;
             player_id = boss.power_id;

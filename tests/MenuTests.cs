@@ -43,7 +43,13 @@ public class MenuTests
         Assert.Contains("LBL_REWARD: x???", tournament);
         Assert.Contains("LBL_RULE: Win three fights", tournament);
         Assert.DoesNotContain("DIFFICULT", tournament);
-        Assert.Contains("LBL_REWARD: x1000", Game.Do("click SelectModeView.OnSelectMode 4", "screen"));
+        foreach (ConfigGameModeRecord record in ConfigDataManager.configGameMode.records)
+        {
+            string shown = Game.Do("click SelectModeView.OnSelectMode " + record.id, "screen");
+            Assert.Contains("LBL_MODE_NAME: " + record.name, shown);
+            Assert.Contains("LBL_RULE: " + record.rule, shown);
+            if (record.id != (int)GameMode.VERSUS) Assert.Contains("LBL_REWARD: x" + (record.reward < 0 ? "???" : record.reward.ToString()), shown);
+        }
         string versus = Game.Do("click SelectModeView.OnSelectMode 1", "screen");
         Assert.Contains("DIFFICULT: NORMAL", versus);
         Assert.Contains("LBL_REWARD: x200", versus);
