@@ -149,7 +149,7 @@ public class BigBang : BaseSkill
                                 hitTime++;
                                 lastHitTime = Time.time;
                                 Vector3 tmpDirection = area.parent.cacheTrans.position - m_Trans.position;
-                                area.parent.OnGetHit(hitNormal, hit[i].point, tmpDirection);
+                                area.parent.OnGetHit(hitNormal, hit[i].point, tmpDirection.normalized);
                                 Transform tmpTrans = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
                                 tmpTrans.position = hit[i].point;
                             }
@@ -180,7 +180,7 @@ public class BigBang : BaseSkill
         this.m_Owner.PlaySound(SoundIndex.SPECIAL_SKILL_EXPLOSION);
 
         Vector3 tmpDirection = opponent.cacheTrans.position - m_Trans.position;
-        opponent.OnGetHit(hitEnd, hitPoint, tmpDirection);
+        opponent.OnGetHit(hitEnd, hitPoint, tmpDirection.normalized);
         m_Owner.effectSpam.DespawnPrefab(m_Trans);
     }
 

@@ -90,12 +90,11 @@ public class DataManager : SingletonMono<DataManager>
     }
 
     /// <summary>
-    /// A reward adds to both power and money.
+    /// A reward raises power only; money comes from the store.
     /// </summary>
     public void RaisePower(int value)
     {
         saveData.power += value;
-        saveData.money += value;
         Save();
     }
 

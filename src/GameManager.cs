@@ -33,12 +33,12 @@ public class GameManager : SingletonMono<GameManager>
 
     IEnumerator Start()
     {
-        yield return StartCoroutine(ConfigDataManager.I.DoInitalize());
-        yield return StartCoroutine(DataManager.I.DoInitalize());
-        yield return StartCoroutine(DialogManager.I.DoInitalize());
-        yield return StartCoroutine(TournamentManager.I.DoInitalize());
-        yield return StartCoroutine(ViewManager.I.DoSwitchViewGroup(ViewGroupIndex.MainViewGroup));
-        AudioManager.I.PlayMusic(MusicIndex.MENU);
+        yield return StartCoroutine(SingletonMono<ConfigDataManager>.I.DoInitalize());
+        yield return StartCoroutine(SingletonMono<DataManager>.I.DoInitalize());
+        yield return StartCoroutine(SingletonMono<DialogManager>.I.DoInitalize());
+        yield return StartCoroutine(SingletonMono<TournamentManager>.I.DoInitalize());
+        yield return StartCoroutine(SingletonMono<ViewManager>.I.DoSwitchViewGroup(ViewGroupIndex.MainViewGroup));
+        SingletonMono<AudioManager>.I.PlayMusic(MusicIndex.MENU);
         ViewManager.SwitchView(ViewIndex.MenuView);
     }
 
@@ -49,9 +49,9 @@ public class GameManager : SingletonMono<GameManager>
     {
         if (scene.buildIndex == SceneIndex.MainScene && loadDirection == GameLoadDirection.INGAME_TO_MENU)
         {
-            AudioManager.I.PlayMusic(MusicIndex.MENU);
+            SingletonMono<AudioManager>.I.PlayMusic(MusicIndex.MENU);
             ViewManager.SwitchView(defaultViewIndex);
-            GlobalGUI.I.loadMainMenu.HideBackground();
+            SingletonMono<GlobalGUI>.I.loadMainMenu.HideBackground();
         }
     }
 
@@ -67,14 +67,14 @@ public class GameManager : SingletonMono<GameManager>
     {
         if (gameMode == GameMode.TOURNAMENT)
         {
-            player_id = TournamentManager.I.GetPlayerWarriorID();
-            npc_id = TournamentManager.I.GetEnemyWarriorID();
+            player_id = SingletonMono<TournamentManager>.I.GetPlayerWarriorID();
+            npc_id = SingletonMono<TournamentManager>.I.GetEnemyWarriorID();
             var maps = ConfigDataManager.configBattleMap.records;
             map_id = maps[Random.Range(0, maps.Count)].id;
         }
         else if (gameMode == GameMode.CHALLENGES)
         {
-            ConfigChallengesRecord challenge = ConfigDataManager.configChallenges.GetRecord(DataManager.I.saveData.challengesID);
+            ConfigChallengesRecord challenge = ConfigDataManager.configChallenges.GetRecord(SingletonMono<DataManager>.I.saveData.challengesID);
             player_id = challenge.player_id;
             npc_id = challenge.enemy_id;
             map_id = challenge.map_id;
@@ -82,11 +82,11 @@ public class GameManager : SingletonMono<GameManager>
         else if (gameMode == GameMode.BOSS)
         {
             // power_id names the warrior the player meets the boss with.
-            ConfigBossRecord boss = ConfigDataManager.configBoss.GetRecord(DataManager.I.saveData.bossData.bossID);
+            ConfigBossRecord boss = ConfigDataManager.configBoss.GetRecord(SingletonMono<DataManager>.I.saveData.bossData.bossID);
             npc_id = boss.boss_id;
             player_id = boss.power_id;
             map_id = boss.map_id;
         }
-        GlobalGUI.I.loadBattle.EnterBattle(() => loadDirection = GameLoadDirection.MENU_TO_INGAME);
+        SingletonMono<GlobalGUI>.I.loadBattle.EnterBattle(() => loadDirection = GameLoadDirection.MENU_TO_INGAME);
     }
 }

@@ -471,9 +471,9 @@ public class NpcControl : BaseCharacter
             return;
         }
 
-        // The damage type's integer value is a multiplier of base damage: base 40 with type 3
-        // gives 120.
-        int dameGot = (int) ((float) damage_base * (int) damageType);
+        // The damage type's integer value is a multiplier of the attacker's base damage: base 40
+        // with type 3 gives 120.
+        int dameGot = (int) ((float) opponent.damage_base * (int) damageType);
         HP -= dameGot;
     }
 

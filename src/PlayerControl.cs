@@ -525,9 +525,9 @@ public class PlayerControl : BaseCharacter
             return;
         }
 
-        // Damage is damage_base times the integer value of damageType, truncated. For example, 1.5
-        // × 3 = 4.5 deals 4.
-        int tmpDamage = (int)((float)this.damage_base * (int)damageType);
+        // Damage is the attacker's damage_base times the integer value of damageType, truncated.
+        // For example, 1.5 × 3 = 4.5 deals 4.
+        int tmpDamage = (int)((float)this.opponent.damage_base * (int)damageType);
         this.HP = this.HP - (int)tmpDamage;
     }
 

@@ -109,10 +109,11 @@ public class FightRuleTests
     public void EverySkillFiresAndHits()
     {
         var seen = new HashSet<string>();
+        int hp = 0;
         for (int warrior = 0; warrior < 7; warrior++)
         {
             Fight.Versus(warrior, 7, passive: true);
-            int hp = N.HP;
+            hp = N.HP;
             Watch(seen, "tap KI");
             Assert.True(N.HP < hp, P.name + " ki shot");
             hp = N.HP;
@@ -123,7 +124,12 @@ public class FightRuleTests
             P.KI = 90;
             Watch(seen, "hold CHARGE", "wait 0.3", "tap KI", "release CHARGE");
             Assert.True(N.HP < hp, P.name + " ultimate");
+            Assert.DoesNotContain("Charge(Clone)", Game.Screen());
         }
+        Place(0, 50, 0);
+        hp = N.HP;
+        Game.Do("tap KI", "wait 1");
+        Assert.True(N.HP < hp, "a ki shot that starts inside the opponent hits");
         Assert.Equal(new[] { "BigBang", "BigKiblast", "DragonPunch", "EnergyBall", "EnergyBeam", "GalicGun", "KengZang",
             "KiBlast", "KiBlastSpecial", "KiBlastZamasu", "KiGhostSpecial" }, seen.OrderBy(n => n));
     }
@@ -142,13 +148,7 @@ public class FightRuleTests
     public void BeamsThatMeetStartThePowerBarDuelAndTheLoserTakesTheHit()
     {
         Fight.Versus(0, 1, passive: true);
-        P.KI = 90;
-        N.KI = 90;
-        Game.Do("hold CHARGE", "wait 0.3", "tap KI", "release CHARGE", "wait 0.9");
-        N.botControl.task = TaskIndex.WantToUltimateMove;
-        PowerBar bar = InGameGUI.I.powerBar;
-        for (int i = 0; i < 100 && !bar.gameObject.activeSelf; i++) Host.Wait(0.05f);
-        Assert.True(bar.gameObject.activeSelf);
+        PowerBar bar = Duel();
         Game.Do("wait 0.1");
         float fill = bar.IMG_BAR.fillAmount;
         Game.Do("wait 0.2");
@@ -166,5 +166,22 @@ public class FightRuleTests
         Assert.Equal(StateID.HIT_HARD_STATE, P.currentStateID);
         Assert.Equal(1000 - 100, (int)P.HP);
         Assert.False(bar.gameObject.activeSelf);
+
+        while (P.currentStateID != StateID.IDLE_STATE) Host.Wait(0.05f);
+        Duel();
+        Assert.True(bar.IMG_BAR.fillAmount < 0.1f, "a second duel's bar starts empty, not at " + bar.IMG_BAR.fillAmount);
+    }
+
+    static PowerBar Duel()
+    {
+        P.KI = 90;
+        Game.Do("hold CHARGE", "wait 0.3", "tap KI", "release CHARGE", "wait 0.9");
+        N.KI = 90;
+        N.botControl.task = TaskIndex.WantToUltimateMove;
+        PowerBar bar = InGameGUI.I.powerBar;
+        for (int i = 0; i < 100 && !bar.gameObject.activeSelf; i++) Host.Wait(1f / 60);
+        Assert.True(bar.gameObject.activeSelf);
+        Host.Wait(1f / 60);
+        return bar;
     }
 }

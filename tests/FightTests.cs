@@ -135,7 +135,7 @@ public class FightTests
         Assert.Equal(StateID.ATTACK_STRONG_STATE, P.currentStateID);
         Game.Do("wait 0.4");
         Assert.Equal(StateID.HIT_HARD_STATE, N.currentStateID);
-        Assert.Equal(1000 - 10 * 2 - 10 * 3, (int)N.HP);
+        Assert.Equal(1000 - 12 * 2 - 12 * 3, (int)N.HP);
     }
 
     [Fact]

@@ -28,7 +28,7 @@ public class FlowTests
     }
 
     [Fact]
-    public void RewardIsClaimedIntoPowerAndMoneyUnlocksAWarriorAndALossOffersOnlyNext()
+    public void RewardIsClaimedIntoPowerUnlocksAWarriorAndALossOffersOnlyNext()
     {
         Fight.Versus(0, 1, passive: true);
         string reward = Fight.KO(N);
@@ -38,7 +38,7 @@ public class FlowTests
         Assert.DoesNotContain("NEXT", reward);
         Assert.Contains("view: VersusView", Game.Do("click RewardView.OnClaim", "wait 2", "screen"));
         Assert.Equal(200, DataManager.I.power);
-        Assert.Equal(200, DataManager.I.money);
+        Assert.Equal(0, DataManager.I.money);
         Assert.NotNull(UI2DManager.I);
 
         Game.Do("click VersusView.OnDone", "click VersusView.OnDone", "wait 1", "click VersusView.OnDone");
@@ -47,7 +47,6 @@ public class FlowTests
         Assert.Contains("CLAIM X2", Fight.KO(N));
         string unlocked = Game.Do("click RewardView.OnClaimX2", "wait 2", "screen");
         Assert.Equal(600, DataManager.I.power);
-        Assert.Equal(600, DataManager.I.money);
         Assert.Contains("view: UnlockFighterView", unlocked);
         Assert.Contains("UnlockWarrior <avatar_zeno>", unlocked);
         Assert.True(DataManager.I.IsUnlockCharacter(10));

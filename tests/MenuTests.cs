@@ -1,5 +1,6 @@
 // The menu jobs, each started from the host's MainScene and driven by the host's commands.
 using System.Linq;
+using Store;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
@@ -116,7 +117,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ShopUnlocksWithMoneyRefusesWithoutAndTheStoreAnswersUnpaid()
+    public void ShopUnlocksWithBoughtMoneyRefusesWithoutAndTheStoreAnswersUnpaidUnlessPaid()
     {
         Game.StartNew();
         string shop = Game.Do("click MenuView.OnShop", "wait 1", "screen");
@@ -126,17 +127,18 @@ public class MenuTests
         Game.Do("click MessageDialog.OnOK", "click ShopView.OnIAP", "wait 1");
         Assert.Contains("The purchase was not completed!!", Game.Do("click IAPShopView.OnBuy 1000", "screen"));
         Assert.Equal(0, DataManager.I.money);
-        Game.Do("click MessageDialog.OnOK", "click IAPShopView.OnBack", "wait 1");
-
-        DataManager.I.RaisePower(350);
-        Game.Do("click ShopView.OnBack", "wait 1", "click MenuView.OnShop", "wait 1");
+        Game.Do("click MessageDialog.OnOK");
+        StoreService.AnswerPaidForTest();
+        Assert.Contains("Thank you for your purchase!!", Game.Do("click IAPShopView.OnBuy 1000", "screen"));
+        Assert.Contains("LBL_MONEY: x1000", Game.Do("click MessageDialog.OnOK", "screen"));
+        Game.Do("click IAPShopView.OnBack", "wait 1");
         string unlocked = Game.Do("click ShopView.OnUnlock", "screen");
         Assert.Contains("You have unlocked a new warrior!!", unlocked);
-        Assert.Contains("LBL_MONEY: x50", unlocked);
+        Assert.Contains("LBL_MONEY: x700", unlocked);
         Assert.DoesNotContain("UNLOCK_BTN", unlocked);
         Game.Restart();
         Assert.True(DataManager.I.IsUnlockCharacter(10));
-        Assert.Equal(50, DataManager.I.money);
+        Assert.Equal(700, DataManager.I.money);
         Assert.Contains("view: MenuView", Game.Do("click MenuView.OnShop", "wait 1", "click ShopView.OnBack", "wait 1", "screen"));
     }
 

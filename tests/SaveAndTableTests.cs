@@ -12,7 +12,8 @@ public class SaveAndTableTests
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, data.saveData.unlockCharacter);
         data.RaisePower(250);
         Assert.Equal(250, data.power);
-        Assert.Equal(250, data.money);
+        Assert.Equal(0, data.money);
+        data.AddMoney(250);
         data.UnlockNewCharacter(200, 10);
         data.IsSoundOn = false;
         Game.Restart();

@@ -2,6 +2,7 @@
 // states, the first being the default; a state may list animation events and curves. While a state
 // plays, its time runs at speed (0 freezes it), each event passed is sent to the object as Unity
 // sends animation events, and each curve sets a float field of a component below the animator.
+// Deactivating the object resets it to the default state.
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -77,8 +78,6 @@ namespace UnityEngine
             }
         }
 
-        public void Play(string stateName) { Play(StringToHash(stateName)); }
-
         /// <summary>Plays a state from normalizedTime; without one, a state already playing goes on.</summary>
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
@@ -90,6 +89,9 @@ namespace UnityEngine
             _time = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime * state.length;
             _fresh = true;
         }
+
+        /// <summary>As in Unity, an animator whose object is deactivated starts again from its default state.</summary>
+        internal override void Deactivated() { _state = null; }
 
         internal override void Tick(float deltaTime)
         {

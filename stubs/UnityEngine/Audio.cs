@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public float length = 1f;
     }
 
     public class AudioSource : Behaviour

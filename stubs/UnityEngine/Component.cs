@@ -14,10 +14,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public bool CompareTag(string value) { return owner.CompareTag(value); }
         public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
@@ -52,7 +50,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(this, routine, null);
+            var co = new Coroutine(this, routine);
             coroutines.Add(co);
             Engine.coroutines.Add(co);
             co.Step();
@@ -62,17 +60,8 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             var routine = (IEnumerator)Engine.Call(this, methodName, null);
-            Coroutine co = StartCoroutine(routine);
-            if (co != null) co.methodName = methodName;
-            return co;
+            return StartCoroutine(routine);
         }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in coroutines.ToArray()) if (co.methodName == methodName) co.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 
         public void StopAllCoroutines()
         {

@@ -134,13 +134,11 @@ namespace UnityEngine
         private object waitingOn;
         private float resumeAt;
         private int lastFrame = -1;
-        internal string methodName;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.methodName = methodName;
             stack.Push(routine);
         }
 

@@ -28,23 +28,12 @@ namespace UnityEngine
                 : new Dictionary<string, object>();
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out object v) ? v.ToString() : defaultValue;
         }
 
         public static void SetString(string key, string value) { Values[key] = value; }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out object v) ? System.Convert.ToInt32(v) : defaultValue;
-        }
-
-        public static void SetInt(string key, int value) { Values[key] = value; }
-
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
     }
