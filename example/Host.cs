@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using ControlFreak2;
+using PathologicalGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -16,9 +17,9 @@ public static class Host
     public const float FrameTime = 1f / 60f;
     static readonly Assembly Game = typeof(GameManager).Assembly;
 
-    public static void Main()
+    public static void Main(string[] args)
     {
-        Boot();
+        Boot(args.FirstOrDefault());
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -28,12 +29,14 @@ public static class Host
         }
     }
 
-    /// <summary>Starts the game as the player does: a fresh world, then MainScene.</summary>
-    public static void Boot()
+    /// <summary>Starts the game as the player does: a fresh world, then MainScene, or with "pools"
+    /// the pool scripts' scene.</summary>
+    public static void Boot(string scene = null)
     {
         Engine.Reset();
         Scenes.Register();
-        SceneManager.Load(SceneIndex.MainScene);
+        if (scene == "pools") Scenes.Pools();
+        else SceneManager.Load(SceneIndex.MainScene);
     }
 
     public static void Wait(float seconds)
@@ -85,15 +88,15 @@ public static class Host
         return UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ToList();
     }
 
-    /// <summary>Type.Method [arg] calls a public method of the active component on screen; Type#n.Field
-    /// presses the button in that field of the n-th one (from 0).</summary>
+    /// <summary>Type.Method [arg] calls a public method of the component on screen; Type#n.Field
+    /// presses the button in that field of the n-th one (from 0). A method whose button is hidden is refused.</summary>
     static string Click(string target, string arg)
     {
         string[] parts = target.Split('.');
         string[] typeAndIndex = parts[0].Split('#');
-        List<Component> found = Find(typeAndIndex[0]).Where(c => !Hidden(c.gameObject)).ToList();
+        List<Component> found = Find(typeAndIndex[0]).Where(OnScreen).ToList();
         int index = typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0;
-        if (found.Count <= index) return "nothing to click: no active " + parts[0];
+        if (found.Count <= index) return "nothing to click: no " + parts[0] + " on screen";
         Component c = found[index];
         if (typeAndIndex.Length > 1)
         {
@@ -101,6 +104,8 @@ public static class Host
             button.onClick.Invoke();
             return "clicked " + target;
         }
+        List<ButtonCall> buttons = c.gameObject.GetComponentsInChildren<ButtonCall>(true).Where(b => b.target == c && b.method == parts[1]).ToList();
+        if (buttons.Count > 0 && !buttons.Any(b => b.gameObject.activeInHierarchy)) return "nothing to click: the button of " + target + " is hidden";
         MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);
         ParameterInfo[] ps = m.GetParameters();
         object[] args = ps.Length == 0 ? null : new[] { ps[0].ParameterType == typeof(int) ? (object)int.Parse(arg) : arg };
@@ -114,6 +119,19 @@ public static class Host
         InputGUIHandle controls = UnityEngine.Object.FindObjectsOfType<InputGUIHandle>().FirstOrDefault();
         Transform shown = controls == null ? null : controls.transform.Find(button);
         return shown != null && !shown.gameObject.activeSelf;
+    }
+
+    /// <summary>Under a shown Canvas, and inside the open dialog while one is open.</summary>
+    static bool OnScreen(Component c)
+    {
+        List<BaseDialog> open = Find("BaseDialog").Cast<BaseDialog>().Where(d => !Hidden(d.gameObject)).ToList();
+        bool underCanvas = false, underOpenDialog = open.Count == 0;
+        for (Transform t = c.transform; t != null; t = t.parent)
+        {
+            underCanvas |= t.GetComponent<Canvas>() != null;
+            underOpenDialog |= open.Any(d => d.transform == t);
+        }
+        return underCanvas && underOpenDialog && !Hidden(c.gameObject);
     }
 
     static bool Hidden(GameObject go)
@@ -144,6 +162,11 @@ public static class Host
         }
         foreach (BaseCharacter f in Find("BaseCharacter"))
             sb.AppendLine(string.Format("fighter {0}: {1} HP {2}/{3} KI {4:0}", f.name, f.animator.CurrentStateName, (int)f.HP, (int)f.maxHP, f.KI));
+        foreach (SpawnPool pool in UnityEngine.Object.FindObjectsOfType<SpawnPool>())
+        {
+            GameObject[] instances = pool.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == pool.transform).Select(t => t.gameObject).ToArray();
+            sb.AppendLine(string.Format("pool {0}: {1} active, {2} inactive", pool.poolName, instances.Count(go => go.activeSelf), instances.Count(go => !go.activeSelf)));
+        }
         return sb.ToString().TrimEnd();
     }
 }

@@ -1,6 +1,7 @@
 // The host's scenes and UI prefabs: what Unity would read from the scene and prefab files, with
 // the serialized fields filled and blank placeholder art.
 using System;
+using PathologicalGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.U2D;
@@ -50,6 +51,27 @@ public static class Scenes
         Set(manager, "versusPlayer2", Add<SpriteRenderer>("VersusPlayer2", uiList[(int)UI2DManager.UI2D.VERSUS].transform));
         Set(manager, "unlockWarrior", Add<SpriteRenderer>("UnlockWarrior", uiList[(int)UI2DManager.UI2D.UNLOCK].transform));
         ui2d.SetActive(true);
+    }
+
+    /// <summary>The pool scripts' scene: ReallySimpleParticleSpawner and ParticleWaitTest spawn a particle that
+    /// carries OnSpawnedExample from one pool; ReallySimpleAudioSpawner spawns an effect and music from its own.</summary>
+    public static void Pools()
+    {
+        ParticleSystem particle = Prefab("Particle", typeof(ParticleSystem), typeof(OnSpawnedExample)).GetComponent<ParticleSystem>();
+        particle.duration = 1f;
+        var root = new GameObject("PoolScene");
+        root.SetActive(false);
+        Go("Particles", root.transform, typeof(SpawnPool));
+        ReallySimpleParticleSpawner spawner = Add<ReallySimpleParticleSpawner>("ParticleSpawner", root.transform);
+        spawner.poolName = "Particles";
+        spawner.prefab = particle;
+        ParticleWaitTest waitTest = Add<ParticleWaitTest>("ParticleWaitTest", root.transform);
+        waitTest.particlesPoolName = "Particles";
+        waitTest.particleSystemPrefab = particle;
+        ReallySimpleAudioSpawner audio = Go("Audio", root.transform, typeof(SpawnPool), typeof(ReallySimpleAudioSpawner)).GetComponent<ReallySimpleAudioSpawner>();
+        audio.prefab = Prefab("Effect", typeof(AudioSource)).GetComponent<AudioSource>();
+        audio.musicPrefab = Prefab("Music", typeof(AudioSource)).GetComponent<AudioSource>();
+        root.SetActive(true);
     }
 
     static T Overlay<T>(string name, Transform parent) where T : Component
@@ -119,7 +141,7 @@ public static class Scenes
 
     static void MainViews()
     {
-        Transform group = Prefab("UI/" + ViewGroupIndex.MainViewGroup).transform;
+        Transform group = Prefab("UI/" + ViewGroupIndex.MainViewGroup, typeof(Canvas)).transform;
         View<View>(ViewIndex.EmptyView, group);
         MenuView menu = View<MenuView>(ViewIndex.MenuView, group);
         foreach (string button in new[] { "PLAY", "SETTING", "SHOP", "CREDIT" })
@@ -130,7 +152,7 @@ public static class Scenes
             Set(mode, field, Label(field, mode.transform));
         Set(mode, "IMG_BTN_MODE", Many(5, i => Mark("BTN_" + (GameMode)i, mode.transform, "btn_mode")));
         Set(mode, "choosedColor", new Color(1, 0.8f, 0));
-        GameObject diffButton = Go("BTN_DIFF", mode.transform);
+        GameObject diffButton = Wire(Go("BTN_DIFF", mode.transform), mode, "OnChangeDiff");
         Set(mode, "BTN_DIFF", diffButton);
         Set(mode, "LBL_DIFF", Label("LBL_DIFF", diffButton.transform));
 
@@ -145,7 +167,8 @@ public static class Scenes
         ShopView shop = View<ShopView>(ViewIndex.ShopView, group);
         shop.LBL_PRICE = Label("LBL_PRICE", shop.transform);
         shop.LBL_MONEY = Label("LBL_MONEY", shop.transform);
-        shop.UNLOCK_BTN = Label("UNLOCK_BTN", shop.transform, "UNLOCK").gameObject;
+        shop.UNLOCK_BTN = Wire(Label("UNLOCK_BTN", shop.transform, "UNLOCK").gameObject, shop, "OnUnlock");
+        shop.UNLOCK_BTN.SetActive(false);
         shop.itemListRoot = Go("Items", shop.transform).transform;
         shop.shopItem = ShopItemPrefab();
         Set(shop, "warriorAvatarPack", new SpriteAtlas());
@@ -168,8 +191,8 @@ public static class Scenes
         arcade.LBL_NAME = Label("LBL_NAME", arcade.transform);
 
         TournamentView tournament = View<TournamentView>(ViewIndex.TournamentView, group);
-        foreach (string field in new[] { "BTN_START_FIGHT", "BTN_NEW_TOURNAMENT", "BTN_RESET" })
-            Set(tournament, field, Label(field, tournament.transform, field.Substring(4).Replace('_', ' ')).gameObject);
+        foreach (var (field, method) in new[] { ("BTN_START_FIGHT", "OnStartFight"), ("BTN_NEW_TOURNAMENT", "OnNewTournament"), ("BTN_RESET", "OnFinishTournament") })
+            Set(tournament, field, Wire(Label(field, tournament.transform, field.Substring(4).Replace('_', ' ')).gameObject, tournament, method));
         Set(tournament, "LINE_GROUP", Mark("LINE_GROUP", tournament.transform, "bracket_lines").gameObject);
         Set(tournament, "warriorAvatarPack", new SpriteAtlas());
         Set(tournament, "firstRoundItem", Many(8, i => BracketItem("Round1_" + i, tournament.transform)));
@@ -237,7 +260,7 @@ public static class Scenes
 
     static void InGameViews()
     {
-        Transform group = Prefab("UI/" + ViewGroupIndex.InGameViewGroup).transform;
+        Transform group = Prefab("UI/" + ViewGroupIndex.InGameViewGroup, typeof(Canvas)).transform;
         InGameGUI gui = Add<InGameGUI>("InGameGUI", group);
         gui.p1Hub = Hub("P1Hub", gui.transform);
         gui.p2Hub = Hub("P2Hub", gui.transform);
@@ -246,7 +269,7 @@ public static class Scenes
         gui.readyImg.localScale = gui.fightImg.localScale = Vector3.zero;
         gui.winImg = Mark("WIN", gui.transform, "win", false).transform;
         gui.loseImg = Mark("LOSE", gui.transform, "lose", false).transform;
-        gui.pauseBtn = Mark("PauseButton", gui.transform, "pause").gameObject;
+        gui.pauseBtn = Wire(Mark("PauseButton", gui.transform, "pause").gameObject, gui, "OnPause");
         gui.powerBar = Add<PowerBar>("PowerBar", gui.transform);
         gui.powerBar.IMG_BAR = Add<Image>("Bar", gui.powerBar.transform);
         gui.powerBar.anim = gui.powerBar.gameObject.AddComponent<Animator>();
@@ -263,9 +286,9 @@ public static class Scenes
         View<PauseView>(ViewIndex.PauseView, group);
         RewardView reward = View<RewardView>(ViewIndex.RewardView, group);
         Set(reward, "LBL_REWARD", Label("LBL_REWARD", reward.transform));
-        Set(reward, "BTN_CLAIM", Label("BTN_CLAIM", reward.transform, "CLAIM").gameObject);
-        Set(reward, "BTN_CLAIM_X2", Label("BTN_CLAIM_X2", reward.transform, "CLAIM X2").gameObject);
-        Set(reward, "BTN_NEXT", Label("BTN_NEXT", reward.transform, "NEXT").gameObject);
+        Set(reward, "BTN_CLAIM", Wire(Label("BTN_CLAIM", reward.transform, "CLAIM").gameObject, reward, "OnClaim"));
+        Set(reward, "BTN_CLAIM_X2", Wire(Label("BTN_CLAIM_X2", reward.transform, "CLAIM X2").gameObject, reward, "OnClaimX2"));
+        Set(reward, "BTN_NEXT", Wire(Label("BTN_NEXT", reward.transform, "NEXT").gameObject, reward, "OnNext"));
     }
 
     static Hub Hub(string name, Transform parent)

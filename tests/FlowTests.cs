@@ -58,6 +58,7 @@ public class FlowTests
         Assert.Contains("LBL_REWARD: +00000", loss);
         Assert.Contains("NEXT", loss);
         Assert.DoesNotContain("BTN_CLAIM", loss);
+        Assert.StartsWith("nothing to click", Game.Do("click RewardView.OnClaim"));
         Assert.Contains("view: VersusView", Game.Do("click RewardView.OnNext", "wait 2", "screen"));
         Assert.Equal(600, DataManager.I.power);
     }

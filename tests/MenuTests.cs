@@ -139,7 +139,8 @@ public class MenuTests
         Game.Restart();
         Assert.True(DataManager.I.IsUnlockCharacter(10));
         Assert.Equal(700, DataManager.I.money);
-        Assert.Contains("view: MenuView", Game.Do("click MenuView.OnShop", "wait 1", "click ShopView.OnBack", "wait 1", "screen"));
+        Assert.DoesNotContain("UNLOCK_BTN", Game.Do("click MenuView.OnShop", "wait 1", "screen"));
+        Assert.StartsWith("nothing to click", Game.Do("click ShopView.OnUnlock"));
     }
 
     [Fact]
