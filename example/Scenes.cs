@@ -63,6 +63,7 @@ public static class Scenes
         root.SetActive(false);
         Go("Particles", root.transform, typeof(SpawnPool));
         ReallySimpleParticleSpawner spawner = Add<ReallySimpleParticleSpawner>("ParticleSpawner", root.transform);
+        spawner.transform.position = new Vector3(-100, 0, 0);
         spawner.poolName = "Particles";
         spawner.prefab = particle;
         ParticleWaitTest waitTest = Add<ParticleWaitTest>("ParticleWaitTest", root.transform);

@@ -18,7 +18,7 @@ public class FightRuleTests
     }
 
     [Fact]
-    public void HardHitsBounceOffWallAndSkyWhileBlockAndCounterStopTheOthers()
+    public void HardHitsBounceOffTheWallAndTheSky()
     {
         Fight.Versus(0, 1, passive: true);
         Place(300, 380, 0);
@@ -35,24 +35,6 @@ public class FightRuleTests
         Game.Do("wait 0.3");
         Assert.True(N.transform.position.y < 290);
         Assert.True(N.moveHandler.HitSky || N.transform.position.y < 300);
-
-        Game.Do("wait 1");
-        N.ChangeState(StateID.BLOCK_STATE);
-        int hp = N.HP;
-        N.OnGetHit(P.GetHitData(HitDataIndexName.ATK_COMBO_1), N.transform.position, Vector3.right);
-        Assert.Equal(StateID.BLOCK_STATE, N.currentStateID);
-        Assert.Equal(hp, (int)N.HP);
-        N.OnGetHit(P.GetHitData(HitDataIndexName.DASH_ATK), N.transform.position, Vector3.right);
-        Assert.Equal(StateID.HIT_NORMAL_STATE, N.currentStateID);
-        Assert.Equal(hp - 20, (int)N.HP);
-
-        Game.Do("wait 1");
-        N.ChangeState(StateID.COUNTER_STATE);
-        hp = P.HP;
-        N.OnGetHit(P.GetHitData(HitDataIndexName.ATK_COMBO_1), N.transform.position, Vector3.right);
-        Assert.Equal(StateID.COUNTER_ACTIVE_STATE, N.currentStateID);
-        Assert.Equal(hp - 10, (int)P.HP);
-        Assert.Equal(StateID.HIT_NORMAL_STATE, P.currentStateID);
     }
 
     [Fact]
@@ -106,42 +88,43 @@ public class FightRuleTests
     }
 
     [Fact]
-    public void EverySkillFiresAndHits()
+    public void EverySkillFiresAndEachOfItsHitsLands()
     {
         var seen = new HashSet<string>();
-        int hp = 0;
+        // The HP each warrior's ki shot, special and ultimate take off a passive Kenta, every hit to the end:
+        // BigBang's four hits of 20 and its explosion of 40 make 120; a beam's five hits of 20 and its end of 100 make 200.
+        int[,] damage = { { 10, 40, 200 }, { 40, 80, 200 }, { 10, 60, 200 }, { 10, 120, 200 }, { 40, 120, 200 }, { 10, 120, 200 }, { 10, 120, 200 } };
         for (int warrior = 0; warrior < 7; warrior++)
         {
             Fight.Versus(warrior, 7, passive: true);
-            hp = N.HP;
-            Watch(seen, "tap KI");
-            Assert.True(N.HP < hp, P.name + " ki shot");
-            hp = N.HP;
+            Assert.Equal(damage[warrior, 0], Watch(seen, StateID.NORMAL_KI_SKILL_STATE, "tap KI"));
+            Assert.Equal(40, P.KI);
             P.KI = 60;
-            Watch(seen, "tap SPECIAL");
-            Assert.True(N.HP < hp, P.name + " special");
-            hp = N.HP;
+            Assert.Equal(damage[warrior, 1], Watch(seen, StateID.SPECIAL_KI_SKILL_STATE, "tap SPECIAL"));
             P.KI = 90;
-            Watch(seen, "hold CHARGE", "wait 0.3", "tap KI", "release CHARGE");
-            Assert.True(N.HP < hp, P.name + " ultimate");
+            Assert.Equal(damage[warrior, 2], Watch(seen, StateID.ULTIMATE_KI_SKILL_STATE, "hold CHARGE", "wait 0.3", "tap KI", "release CHARGE"));
             Assert.DoesNotContain("Charge(Clone)", Game.Screen());
         }
         Place(0, 50, 0);
-        hp = N.HP;
+        int before = N.HP;
         Game.Do("tap KI", "wait 1");
-        Assert.True(N.HP < hp, "a ki shot that starts inside the opponent hits");
+        Assert.Equal(10, before - N.HP);
         Assert.Equal(new[] { "BigBang", "BigKiblast", "DragonPunch", "EnergyBall", "EnergyBeam", "GalicGun", "KengZang",
             "KiBlast", "KiBlastSpecial", "KiBlastZamasu", "KiGhostSpecial" }, seen.OrderBy(n => n));
     }
 
-    static void Watch(HashSet<string> seen, params string[] commands)
+    /// <summary>Runs the commands, then 4 seconds, noting the skills on screen; returns the HP the NPC lost.</summary>
+    static int Watch(HashSet<string> seen, StateID state, params string[] commands)
     {
+        int hp = N.HP;
         Game.Do(commands);
+        Assert.Equal(state, P.currentStateID);
         for (int i = 0; i < 80; i++)
         {
             Host.Wait(0.05f);
             foreach (BaseSkill skill in UnityEngine.Object.FindObjectsOfType<BaseSkill>()) seen.Add(skill.GetType().Name);
         }
+        return hp - N.HP;
     }
 
     [Fact]

@@ -1,5 +1,4 @@
-// The fight jobs: entering the fight, the player's controls against the bot, the skills, pausing,
-// and the end of the fight back to the menus.
+// The fight jobs: entering the fight, and the player's controls and the transform against the bot.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -88,7 +87,7 @@ public class FightTests
     }
 
     [Fact]
-    public void BlockTakesNoDamageAndTeleportCountersOrDashAttacks()
+    public void BlockTakesNoDamageButABrokenHitAndTeleportCountersOrDashAttacks()
     {
         Fight.Versus(0, 1, passive: true);
         Fight.Close();
@@ -114,6 +113,13 @@ public class FightTests
         Assert.Equal(940, (int)N.HP);
         Assert.True(P.transform.position.x > N.transform.position.x);
         Assert.Equal(30, P.KI);
+
+        while (P.currentStateID != StateID.IDLE_STATE) Host.Wait(0.05f);
+        Game.Do("hold BLOCK", "wait 0.1");
+        Assert.Equal(StateID.BLOCK_STATE, P.currentStateID);
+        P.OnGetHit(N.GetHitData(HitDataIndexName.DASH_ATK), P.transform.position, -Vector3.right);
+        Assert.Equal(StateID.HIT_NORMAL_STATE, P.currentStateID);
+        Assert.Equal(1000 - 20, (int)P.HP);
     }
 
     [Fact]
@@ -139,31 +145,13 @@ public class FightTests
     }
 
     [Fact]
-    public void KiShotUltimateSpecialAndTransform()
+    public void TransformTakesTheNextFormAndItsDamageWhileTheOpponentKeepsItsOwn()
     {
         Game.StartNew();
         DataManager.I.UnlockNewCharacter(0, 9);
         Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnGo", "wait 1",
             "click VersusView.OnDone", "click CharacterItem#1.BTN_CHOOSE", "click VersusView.OnDone", "wait 1", "click VersusView.OnDone");
         Fight.Started(passive: true);
-        Game.Do("tap KI", "wait 0.1");
-        Assert.Equal(StateID.NORMAL_KI_SKILL_STATE, P.currentStateID);
-        Game.Do("wait 1");
-        Assert.Equal(990, (int)N.HP);
-        Assert.Equal(40, P.KI);
-
-        P.KI = 90;
-        Game.Do("hold CHARGE", "wait 0.3", "tap KI", "release CHARGE", "wait 0.1");
-        Assert.Equal(StateID.ULTIMATE_KI_SKILL_STATE, P.currentStateID);
-        Game.Do("wait 3");
-        Assert.Equal(990 - 5 * 20 - 100, (int)N.HP);
-
-        P.KI = 60;
-        Game.Do("tap SPECIAL", "wait 0.1");
-        Assert.Equal(StateID.SPECIAL_KI_SKILL_STATE, P.currentStateID);
-        Game.Do("wait 3");
-        Assert.True(N.HP < 790);
-
         P.KI = 60;
         Game.Do("tap TRANSFORM_POWER", "wait 0.1");
         Assert.Equal(StateID.TRANSFORM_STATE, P.currentStateID);
@@ -171,5 +159,12 @@ public class FightTests
         Assert.Contains("Avatar [avatar_kaito_blaze]", Game.Screen());
         Assert.Equal(1400, (int)P.maxHP);
         Assert.Contains("TRANSFORM_POWER is not on screen", Game.Do("wait 1.5", "tap TRANSFORM_POWER"));
+
+        Game.Do("tap KI", "wait 1");
+        Assert.Equal(1000 - 14, (int)N.HP);
+        Fight.Close();
+        N.botControl.task = TaskIndex.WantToAtk;
+        Game.Do("wait 0.1");
+        Assert.Equal(1400 - 10, (int)P.HP);
     }
 }

@@ -60,6 +60,7 @@ public class FlowTests
         Assert.DoesNotContain("BTN_CLAIM", loss);
         Assert.StartsWith("nothing to click", Game.Do("click RewardView.OnClaim"));
         Assert.Contains("view: VersusView", Game.Do("click RewardView.OnNext", "wait 2", "screen"));
+        Game.Restart();
         Assert.Equal(600, DataManager.I.power);
     }
 
@@ -82,10 +83,14 @@ public class FlowTests
     {
         Game.StartNew();
         Tournament("click ArcadeView.OnChoose");
+        Assert.Equal(TournamentManager.I.tournamentData.warriorList[1].warriorID, TournamentManager.I.GetEnemyWarriorID());
         StartFight();
         Assert.Contains("LBL_REWARD: +100", Fight.KO(N));
         Game.Do("click RewardView.OnClaim", "wait 2");
         Assert.Equal(1, TournamentManager.I.tournamentData.currentRound);
+        TournamentWarriorData[] list = TournamentManager.I.tournamentData.warriorList;
+        for (int pair = 0; pair < 4; pair++)
+            Assert.Equal(1, list[2 * pair].currentRound + list[2 * pair + 1].currentRound);
         StartFight();
         Assert.Contains("LBL_REWARD: +300", Fight.KO(N));
         Assert.Contains("view: UnlockFighterView", Game.Do("click RewardView.OnClaim", "wait 2", "screen"));
@@ -98,6 +103,7 @@ public class FlowTests
         Assert.DoesNotContain("START FIGHT", champion);
         Assert.Equal(3, TournamentManager.I.tournamentData.warriorList[0].currentRound);
         Assert.Equal(900, DataManager.I.power);
+        Assert.Equal(0, TournamentManager.I.GetReward());
 
         Game.Do("click TournamentView.OnNewTournament", "wait 1", "click ArcadeView.OnChoose", "wait 1");
         StartFight();
@@ -108,6 +114,7 @@ public class FlowTests
         Game.Do("click TournamentView.OnNewTournament", "wait 1", "click ArcadeView.OnChoose", "wait 1");
         StartFight();
         Game.Do("click InGameGUI.OnPause", "click PauseView.OnQuit", "wait 2");
+        Game.Restart();
         Assert.True(TournamentManager.I.tournamentData.startedAMatch);
         Assert.Contains("NEW TOURNAMENT", Tournament());
         Assert.Equal(3, TournamentManager.I.tournamentData.currentRound);
@@ -128,6 +135,9 @@ public class FlowTests
         string next = Game.Do("click RewardView.OnClaim", "wait 2", "screen");
         Assert.Contains("view: ChallengesView", next);
         Assert.Contains("LBL_NAME: RISING STAR", next);
+        Assert.Contains("LBL_PLAYER: Mira", next);
+        Assert.Contains("LBL_ENEMY: Jin", next);
+        Assert.Contains("LBL_REWARD: x250", next);
         Assert.Equal(150, DataManager.I.power);
     }
 
@@ -136,8 +146,10 @@ public class FlowTests
     {
         Game.StartNew();
         DataManager.I.SaveBossDamage(1200);
-        Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnSelectMode 4", "click SelectModeView.OnGo", "wait 1",
-            "click BossView.OnFight");
+        string boss = Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnSelectMode 4", "click SelectModeView.OnGo", "wait 1", "screen");
+        Assert.Contains("LBL_NAME: Kaito Blaze", boss);
+        Assert.Contains("LBL_HP: HP: 1800/3000", boss);
+        Game.Do("click BossView.OnFight");
         Fight.Started(passive: true);
         Assert.Equal("NPC_KaitoBlaze", N.name);
         Assert.Equal(1800, (int)N.HP);

@@ -1,4 +1,4 @@
-// Starts the game as the host does, each test with its own save folder, and drives it.
+// Starts the game as the host does, each test with an empty save folder, and drives it.
 using System;
 using System.IO;
 using System.Linq;
@@ -9,12 +9,32 @@ using Xunit;
 
 static class Game
 {
-    /// <summary>A first start: a new save folder, the host's scenes, one second of frames.</summary>
+    /// <summary>The tests' save folder, emptied at each new start and removed when the tests end.</summary>
+    static readonly string Folder = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
+
+    static Game()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Clear();
+    }
+
+    static void Clear()
+    {
+        if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
+    }
+
+    /// <summary>A first start: an empty save folder, the host's scenes, one second of frames.</summary>
     public static void StartNew(int seed = 1)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        Clear();
         Restart(seed);
+    }
+
+    /// <summary>Starts the host's pool scene.</summary>
+    public static void StartPools()
+    {
+        Host.Boot("pools");
+        UnityEngine.Random.InitState(3);
     }
 
     /// <summary>Starts the host again on the same save.</summary>

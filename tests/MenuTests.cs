@@ -12,7 +12,7 @@ public class MenuTests
     {
         Game.StartNew();
         Assert.StartsWith("view: MenuView", Game.Screen());
-        Assert.Equal(8, DataManager.I.saveData.unlockCharacter.Count);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, DataManager.I.saveData.unlockCharacter);
         Assert.Equal(10, ConfigDataManager.configWarrior.records.Count);
         Assert.Null(TournamentManager.I.tournamentData);
         Assert.Contains("dialog: CreditDialog", Game.Do("click MenuView.OnCredit", "screen"));
@@ -28,6 +28,7 @@ public class MenuTests
         Assert.Contains("view: MenuView", Game.Do("click SettingView.OnBack", "wait 1", "screen"));
         Assert.Contains("view: ShopView", Game.Do("click MenuView.OnShop", "wait 1", "screen"));
         Game.Do("click ShopView.OnBack", "wait 1", "click MenuView.OnCredit");
+        Assert.StartsWith("nothing to click", Game.Do("click MenuView.OnShop"));
         Assert.Contains("CREDITS PAGE 2", Game.Do("click CreditDialog.OnNextPage", "screen"));
         Assert.Contains("CREDITS PAGE 1", Game.Do("click CreditDialog.OnNextPage", "click CreditDialog.OnNextPage", "screen"));
         Assert.Contains("CREDITS PAGE 3", Game.Do("click CreditDialog.OnPrevPage", "screen"));
@@ -150,9 +151,11 @@ public class MenuTests
         Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnGo", "wait 1");
         string unlock = Game.Do("click CharacterItem#8.BTN_CHOOSE", "screen");
         Assert.Contains("dialog: UnlockWarriorDialog", unlock);
+        Assert.Contains("Title: Unlock", unlock);
         Assert.Contains("Message: 2000", unlock);
-        Assert.Contains("can`t be unlocked yet", Game.Do("click YesNoDialog.OnNo", "click CharacterItem#9.BTN_CHOOSE", "screen"));
-        Game.Do("click MessageDialog.OnOK");
+        Assert.DoesNotContain("dialog:", Game.Do("click YesNoDialog.OnNo", "screen"));
+        Assert.Contains("can`t be unlocked yet", Game.Do("click CharacterItem#9.BTN_CHOOSE", "screen"));
+        Assert.DoesNotContain("dialog:", Game.Do("click MessageDialog.OnOK", "screen"));
 
         Assert.Contains("VersusPlayer1 <avatar_mira>", Game.Do("click CharacterItem#2.BTN_CHOOSE", "screen"));
         Game.Do("click VersusView.OnDone", "click CharacterItem#4.BTN_CHOOSE");
@@ -200,38 +203,5 @@ public class MenuTests
         Assert.Contains("NEW TOURNAMENT", ended);
         Assert.DoesNotContain("START FIGHT", ended);
         Assert.Equal(3, TournamentManager.I.tournamentData.currentRound);
-    }
-
-    [Fact]
-    public void ChallengesAndBossScreensShowTheCurrentOnes()
-    {
-        Game.StartNew();
-        DataManager.I.UpdateChallenges();
-        DataManager.I.SaveBossDamage(1200);
-        string challenge = Game.Do("click MenuView.OnPlay", "wait 1", "click SelectModeView.OnSelectMode 2", "click SelectModeView.OnGo", "wait 1", "screen");
-        Assert.Contains("LBL_NAME: RISING STAR", challenge);
-        Assert.Contains("LBL_PLAYER: Mira", challenge);
-        Assert.Contains("LBL_ENEMY: Jin", challenge);
-        Assert.Contains("LBL_REWARD: x250", challenge);
-        string boss = Game.Do("click ChallengesView.OnBack", "wait 1", "click MenuView.OnPlay", "wait 1",
-            "click SelectModeView.OnSelectMode 4", "click SelectModeView.OnGo", "wait 1", "screen");
-        Assert.Contains("LBL_NAME: Kaito Blaze", boss);
-        Assert.Contains("LBL_HP: HP: 1800/3000", boss);
-    }
-
-    [Fact]
-    public void MessageAndYesNoDialogsShowTheirTextAndClose()
-    {
-        Game.StartNew();
-        bool? answer = null;
-        DialogManager.Show(DialogIndex.YesNoDialog, new YesNoDialogParams("Quit", "Are you sure?", yes => answer = yes));
-        string question = Game.Screen();
-        Assert.Contains("Title: Quit", question);
-        Assert.Contains("Message: Are you sure?", question);
-        Assert.DoesNotContain("dialog:", Game.Do("click YesNoDialog.OnYes", "screen"));
-        Assert.True(answer);
-        DialogManager.Show(DialogIndex.MessageDialog, new MessageDialogParams("Hello"));
-        Assert.Contains("Message: Hello", Game.Screen());
-        Assert.DoesNotContain("dialog:", Game.Do("click MessageDialog.OnOK", "screen"));
     }
 }

@@ -1,69 +1,40 @@
-// The four pool scripts of the first commit on the PoolManager stand-in. They belong to no scene of
-// the game, so each test builds the small scene the script needs.
+// The four pool scripts of the first commit, in the host's pool scene: ReallySimpleParticleSpawner
+// and ParticleWaitTest feed the pool Particles, ReallySimpleAudioSpawner its own pool Audio.
 using System.IO;
 using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 using Xunit;
-using static Build;
 
 public class PoolScriptTests
 {
-    static SpawnPool Pool(string name)
+    static GameObject[] Instances(string pool)
     {
-        Engine.Reset();
-        UnityEngine.Random.InitState(3);
-        SpawnPool pool = Add<SpawnPool>(name, null);
-        return pool;
+        Transform root = PoolManager.Pools[pool].transform;
+        return root.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == root).Select(t => t.gameObject).ToArray();
     }
 
-    static T Scene<T>(params (string field, object value)[] fields) where T : MonoBehaviour
+    /// <summary>The particles spawned where the script stands (ParticleWaitTest spawns where the prefab stands).</summary>
+    static GameObject[] SpawnedBy<T>() where T : MonoBehaviour
     {
-        var root = new GameObject("Root");
-        root.SetActive(false);
-        T script = Add<T>(typeof(T).Name, root.transform);
-        foreach (var (field, value) in fields) Set(script, field, value);
-        root.SetActive(true);
-        return script;
-    }
-
-    static ParticleSystem ParticlePrefab(float duration)
-    {
-        ParticleSystem prefab = Prefab("Particles", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        prefab.duration = duration;
-        return prefab;
-    }
-
-    static GameObject[] Instances(SpawnPool pool)
-    {
-        return pool.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == pool.transform).Select(t => t.gameObject).ToArray();
+        Vector3 place = typeof(T) == typeof(ReallySimpleParticleSpawner) ? Game.The<T>().transform.position : Vector3.zero;
+        return Instances("Particles").Where(go => go.transform.position == place).ToArray();
     }
 
     [Fact]
     public void ParticleSpawnerSpawnsOneEmitterEachInterval()
     {
-        SpawnPool pool = Pool("Effects");
-        Scene<ReallySimpleParticleSpawner>(("poolName", "Effects"), ("prefab", ParticlePrefab(10)), ("spawnInterval", 1f));
+        Game.StartPools();
         Host.Wait(3.5f);
-        Assert.Equal(4, Instances(pool).Count(go => go.activeSelf));
+        Assert.Equal(4, SpawnedBy<ReallySimpleParticleSpawner>().Count(go => go.activeSelf));
     }
 
     [Fact]
     public void AudioSpawnerSetsPitchInRangeAndReusesTheMusicSource()
     {
-        Engine.Reset();
-        UnityEngine.Random.InitState(3);
-        AudioSource effect = Prefab("Effect", typeof(AudioSource)).GetComponent<AudioSource>();
-        AudioSource music = Prefab("Music", typeof(AudioSource)).GetComponent<AudioSource>();
-        var root = new GameObject("Spawner");
-        root.SetActive(false);
-        SpawnPool pool = root.AddComponent<SpawnPool>();
-        ReallySimpleAudioSpawner spawner = root.AddComponent<ReallySimpleAudioSpawner>();
-        spawner.prefab = effect;
-        spawner.musicPrefab = music;
-        root.SetActive(true);
+        Game.StartPools();
         Host.Wait(5.5f);
-        AudioSource[] sources = Instances(pool).Select(go => go.GetComponent<AudioSource>()).ToArray();
+        AudioSource[] sources = Instances("Audio").Select(go => go.GetComponent<AudioSource>()).ToArray();
         AudioSource[] effects = sources.Where(s => s.name.StartsWith("Effect")).ToArray();
         Assert.Equal(3, effects.Length);
         Assert.All(effects, s => Assert.InRange(s.pitch, 0.7f, 1.4f));
@@ -75,38 +46,35 @@ public class PoolScriptTests
     [Fact]
     public void ParticleWaitTestWaitsForTheEmitterAndDespawnsAfterTheDelay()
     {
-        SpawnPool pool = Pool("Particles");
-        Scene<ParticleWaitTest>(("particlesPoolName", "Particles"), ("particleSystemPrefab", ParticlePrefab(1)), ("spawnInterval", 0.25f));
+        Game.StartPools();
         Host.Wait(3.2f);
-        Assert.Single(Instances(pool));
+        Assert.Single(SpawnedBy<ParticleWaitTest>());
         Host.Wait(0.2f);
-        Assert.Equal(2, Instances(pool).Length);
+        Assert.Equal(2, SpawnedBy<ParticleWaitTest>().Length);
         Host.Wait(1.8f);
-        GameObject[] instances = Instances(pool);
-        Assert.Equal(2, instances.Length);
-        Assert.All(instances, go => Assert.True(go.activeSelf));
+        Assert.Equal(new[] { true, true }, SpawnedBy<ParticleWaitTest>().Select(go => go.activeSelf));
+        Host.Wait(0.2f);
+        Assert.Equal(new[] { true, false, true }, SpawnedBy<ParticleWaitTest>().Select(go => go.activeSelf));
+        Host.Wait(0.2f);
+        Assert.Equal(new[] { true, true, true }, SpawnedBy<ParticleWaitTest>().Select(go => go.activeSelf));
     }
 
     [Fact]
-    public void OnSpawnedExampleLogsSpawnAndDespawn()
+    public void OnSpawnedExampleLogsEachSpawnAndDespawnOfTheScripts()
     {
-        SpawnPool pool = Pool("Examples");
-        Host.Wait(0.1f);
-        Transform prefab = Prefab("Example", typeof(OnSpawnedExample)).transform;
         var log = new StringWriter();
         System.Console.SetError(log);
         try
         {
-            pool.Despawn(pool.Spawn(prefab));
+            Game.StartPools();
+            Host.Wait(5.6f);
         }
         finally
         {
             System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
         }
-        Assert.Equal(new[]
-        {
-            "OnSpawnedExample | OnSpawned running for 'Example(Clone)' in pool 'Examples'.",
-            "OnSpawnedExample | OnDespawned unning for 'Example(Clone)' in pool 'Examples'.",
-        }, log.ToString().Trim().Split(System.Environment.NewLine));
+        const string spawned = "OnSpawnedExample | OnSpawned running for 'Particle(Clone)' in pool 'Particles'.";
+        const string despawned = "OnSpawnedExample | OnDespawned unning for 'Particle(Clone)' in pool 'Particles'.";
+        Assert.Equal(Enumerable.Repeat(spawned, 9).Append(despawned).Append(spawned), log.ToString().Trim().Split(System.Environment.NewLine));
     }
 }
