@@ -94,7 +94,8 @@ public static class Host
     {
         string[] parts = target.Split('.');
         string[] typeAndIndex = parts[0].Split('#');
-        List<Component> found = Find(typeAndIndex[0]).Where(OnScreen).ToList();
+        List<BaseDialog> open = OpenDialogs();
+        List<Component> found = Find(typeAndIndex[0]).Where(c => OnScreen(c, open)).ToList();
         int index = typeAndIndex.Length > 1 ? int.Parse(typeAndIndex[1]) : 0;
         if (found.Count <= index) return "nothing to click: no " + parts[0] + " on screen";
         Component c = found[index];
@@ -121,10 +122,14 @@ public static class Host
         return shown != null && !shown.gameObject.activeSelf;
     }
 
-    /// <summary>Under a shown Canvas, and inside the open dialog while one is open.</summary>
-    static bool OnScreen(Component c)
+    static List<BaseDialog> OpenDialogs()
     {
-        List<BaseDialog> open = Find("BaseDialog").Cast<BaseDialog>().Where(d => !Hidden(d.gameObject)).ToList();
+        return Find("BaseDialog").Cast<BaseDialog>().Where(d => !Hidden(d.gameObject)).ToList();
+    }
+
+    /// <summary>Under a shown Canvas, and inside the open dialog while one is open.</summary>
+    static bool OnScreen(Component c, List<BaseDialog> open)
+    {
         bool underCanvas = false, underOpenDialog = open.Count == 0;
         for (Transform t = c.transform; t != null; t = t.parent)
         {
@@ -132,6 +137,12 @@ public static class Host
             underOpenDialog |= open.Any(d => d.transform == t);
         }
         return underCanvas && underOpenDialog && !Hidden(c.gameObject);
+    }
+
+    /// <summary>The instances a pool has made, spawned or not.</summary>
+    public static GameObject[] Instances(SpawnPool pool)
+    {
+        return pool.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == pool.transform).Select(t => t.gameObject).ToArray();
     }
 
     static bool Hidden(GameObject go)
@@ -149,7 +160,7 @@ public static class Host
     {
         var sb = new StringBuilder();
         foreach (View v in Find("View")) sb.AppendLine("view: " + v.viewID);
-        foreach (BaseDialog d in Find("BaseDialog")) if (!Hidden(d.gameObject)) sb.AppendLine("dialog: " + d.dialogID);
+        foreach (BaseDialog d in OpenDialogs()) sb.AppendLine("dialog: " + d.dialogID);
         foreach (GameObject go in Engine.ActiveObjects())
         {
             if (Hidden(go)) continue;
@@ -164,7 +175,7 @@ public static class Host
             sb.AppendLine(string.Format("fighter {0}: {1} HP {2}/{3} KI {4:0}", f.name, f.animator.CurrentStateName, (int)f.HP, (int)f.maxHP, f.KI));
         foreach (SpawnPool pool in UnityEngine.Object.FindObjectsOfType<SpawnPool>())
         {
-            GameObject[] instances = pool.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == pool.transform).Select(t => t.gameObject).ToArray();
+            GameObject[] instances = Instances(pool);
             sb.AppendLine(string.Format("pool {0}: {1} active, {2} inactive", pool.poolName, instances.Count(go => go.activeSelf), instances.Count(go => !go.activeSelf)));
         }
         return sb.ToString().TrimEnd();

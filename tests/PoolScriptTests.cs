@@ -10,8 +10,7 @@ public class PoolScriptTests
 {
     static GameObject[] Instances(string pool)
     {
-        Transform root = PoolManager.Pools[pool].transform;
-        return root.gameObject.GetComponentsInChildren<Transform>(true).Where(t => t.parent == root).Select(t => t.gameObject).ToArray();
+        return Host.Instances(PoolManager.Pools[pool]);
     }
 
     /// <summary>The particles spawned where the script stands (ParticleWaitTest spawns where the prefab stands).</summary>
