@@ -53,22 +53,24 @@ public static class Scenes
         ui2d.SetActive(true);
     }
 
-    /// <summary>The pool scripts' scene: ReallySimpleParticleSpawner and ParticleWaitTest spawn a particle that
-    /// carries OnSpawnedExample from one pool; ReallySimpleAudioSpawner spawns an effect and music from its own.</summary>
+    /// <summary>The pool scripts' scene: ReallySimpleParticleSpawner and ParticleWaitTest spawn particles that
+    /// carry OnSpawnedExample from one pool; ReallySimpleAudioSpawner spawns an effect and music from its own.
+    /// ParticleWaitTest has a prefab of its own, so the emitter it waits on is not an instance the spawner reuses.</summary>
     public static void Pools()
     {
         ParticleSystem particle = Prefab("Particle", typeof(ParticleSystem), typeof(OnSpawnedExample)).GetComponent<ParticleSystem>();
         particle.duration = 1f;
+        ParticleSystem emitter = Prefab("Emitter", typeof(ParticleSystem), typeof(OnSpawnedExample)).GetComponent<ParticleSystem>();
+        emitter.duration = 2.5f;
         var root = new GameObject("PoolScene");
         root.SetActive(false);
         Go("Particles", root.transform, typeof(SpawnPool));
         ReallySimpleParticleSpawner spawner = Add<ReallySimpleParticleSpawner>("ParticleSpawner", root.transform);
-        spawner.transform.position = new Vector3(-100, 0, 0);
         spawner.poolName = "Particles";
         spawner.prefab = particle;
         ParticleWaitTest waitTest = Add<ParticleWaitTest>("ParticleWaitTest", root.transform);
         waitTest.particlesPoolName = "Particles";
-        waitTest.particleSystemPrefab = particle;
+        waitTest.particleSystemPrefab = emitter;
         ReallySimpleAudioSpawner audio = Go("Audio", root.transform, typeof(SpawnPool), typeof(ReallySimpleAudioSpawner)).GetComponent<ReallySimpleAudioSpawner>();
         audio.prefab = Prefab("Effect", typeof(AudioSource)).GetComponent<AudioSource>();
         audio.musicPrefab = Prefab("Music", typeof(AudioSource)).GetComponent<AudioSource>();

@@ -105,10 +105,17 @@ public class FightRuleTests
             Assert.Equal(damage[warrior, 2], Watch(seen, StateID.ULTIMATE_KI_SKILL_STATE, "hold CHARGE", "wait 0.3", "tap KI", "release CHARGE"));
             Assert.DoesNotContain("Charge(Clone)", Game.Screen());
         }
-        Place(0, 50, 0);
+        // A ki shot that misses (the NPC lifted out of its path once it flies) takes no HP and leaves no hit effect.
+        Place(0, 200, 0);
+        P.KI = 60;
         int before = N.HP;
-        Game.Do("tap KI", "wait 1");
-        Assert.Equal(10, before - N.HP);
+        Game.Do("tap KI");
+        while (UnityEngine.Object.FindObjectsOfType<BaseSkill>().Length == 0) Host.Wait(0.02f);
+        N.transform.position += new Vector3(0, 250, 0);
+        bool hitFx = false;
+        for (int i = 0; i < 120; i++) { Host.Wait(0.05f); hitFx |= Game.Screen().Contains("Hit(Clone)"); }
+        Assert.Equal(before, (int)N.HP);
+        Assert.False(hitFx);
         Assert.Equal(new[] { "BigBang", "BigKiblast", "DragonPunch", "EnergyBall", "EnergyBeam", "GalicGun", "KengZang",
             "KiBlast", "KiBlastSpecial", "KiBlastZamasu", "KiGhostSpecial" }, seen.OrderBy(n => n));
     }

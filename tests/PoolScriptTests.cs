@@ -1,5 +1,6 @@
 // The four pool scripts of the first commit, in the host's pool scene: ReallySimpleParticleSpawner
-// and ParticleWaitTest feed the pool Particles, ReallySimpleAudioSpawner its own pool Audio.
+// and ParticleWaitTest feed the pool Particles, ReallySimpleAudioSpawner its own pool Audio. The
+// particles go back to the pool when they end, so the pool reuses a few instances.
 using System.IO;
 using System.Linq;
 using PathologicalGames;
@@ -13,19 +14,22 @@ public class PoolScriptTests
         return Host.Instances(PoolManager.Pools[pool]);
     }
 
-    /// <summary>The particles spawned where the script stands (ParticleWaitTest spawns where the prefab stands).</summary>
-    static GameObject[] SpawnedBy<T>() where T : MonoBehaviour
+    /// <summary>Whether each instance of the named particle prefab is active, in the order they were made.</summary>
+    static bool[] Active(string prefab)
     {
-        Vector3 place = typeof(T) == typeof(ReallySimpleParticleSpawner) ? Game.The<T>().transform.position : Vector3.zero;
-        return Instances("Particles").Where(go => go.transform.position == place).ToArray();
+        return Instances("Particles").Where(go => go.name == prefab + "(Clone)").Select(go => go.activeSelf).ToArray();
     }
 
     [Fact]
-    public void ParticleSpawnerSpawnsOneEmitterEachInterval()
+    public void ParticleSpawnerSpawnsOneEmitterEachIntervalFromTwoRecycledInstances()
     {
         Game.StartPools();
-        Host.Wait(3.5f);
-        Assert.Equal(4, SpawnedBy<ReallySimpleParticleSpawner>().Count(go => go.activeSelf));
+        for (int second = 0; second < 4; second++)
+        {
+            Host.Wait(second == 0 ? 0.5f : 1f);
+            Assert.Single(Active("Particle"), true);
+        }
+        Assert.Equal(2, Active("Particle").Length);
     }
 
     [Fact]
@@ -46,16 +50,16 @@ public class PoolScriptTests
     public void ParticleWaitTestWaitsForTheEmitterAndDespawnsAfterTheDelay()
     {
         Game.StartPools();
-        Host.Wait(3.2f);
-        Assert.Single(SpawnedBy<ParticleWaitTest>());
+        Host.Wait(0.3f);
+        Assert.Equal(new[] { true }, Active("Emitter"));
+        Host.Wait(2.7f);
+        Assert.Equal(new[] { false }, Active("Emitter"));
+        Host.Wait(0.4f);
+        Assert.Equal(new[] { true }, Active("Emitter"));
+        Host.Wait(2f);
+        Assert.Equal(new[] { false, true }, Active("Emitter"));
         Host.Wait(0.2f);
-        Assert.Equal(2, SpawnedBy<ParticleWaitTest>().Length);
-        Host.Wait(1.8f);
-        Assert.Equal(new[] { true, true }, SpawnedBy<ParticleWaitTest>().Select(go => go.activeSelf));
-        Host.Wait(0.2f);
-        Assert.Equal(new[] { true, false, true }, SpawnedBy<ParticleWaitTest>().Select(go => go.activeSelf));
-        Host.Wait(0.2f);
-        Assert.Equal(new[] { true, true, true }, SpawnedBy<ParticleWaitTest>().Select(go => go.activeSelf));
+        Assert.Equal(new[] { true, true }, Active("Emitter"));
     }
 
     [Fact]
@@ -72,8 +76,10 @@ public class PoolScriptTests
         {
             System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
         }
-        const string spawned = "OnSpawnedExample | OnSpawned running for 'Particle(Clone)' in pool 'Particles'.";
-        const string despawned = "OnSpawnedExample | OnDespawned unning for 'Particle(Clone)' in pool 'Particles'.";
-        Assert.Equal(Enumerable.Repeat(spawned, 9).Append(despawned).Append(spawned), log.ToString().Trim().Split(System.Environment.NewLine));
+        // Each line as the prefab's initial and + for a spawn, - for a despawn.
+        string[] lines = log.ToString().Trim().Split(System.Environment.NewLine);
+        Assert.All(lines, line => Assert.Matches(@"^OnSpawnedExample \| On(Spawned running|Despawned unning) for '(Particle|Emitter)\(Clone\)' in pool 'Particles'\.$", line));
+        Assert.Equal("P+ E+ P+ P- P+ P- E- P+ P- E+ P+ P- P+ P- E+ E- E+",
+            string.Join(" ", lines.Select(line => line[line.IndexOf('\'') + 1] + (line.Contains("OnSpawned ") ? "+" : "-"))));
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for PoolManager (PathologicalGames): a SpawnPool registers itself under its poolName when
 // it wakes; Spawn reuses an inactive instance of the prefab or makes a new one, Despawn makes it
-// inactive again. Instances get the messages OnSpawned / OnDespawned with the pool.
+// inactive again; a particle system goes back by itself once it is no longer alive. Instances get
+// the messages OnSpawned / OnDespawned with the pool.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -60,9 +61,18 @@ namespace PathologicalGames
             return inst;
         }
 
+        /// <summary>Spawns a particle system, which is despawned once it is no longer alive.</summary>
         public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot)
         {
-            return Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
+            ParticleSystem inst = Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
+            StartCoroutine(DespawnWhenDead(inst));
+            return inst;
+        }
+
+        IEnumerator DespawnWhenDead(ParticleSystem inst)
+        {
+            while (inst.IsAlive(true)) yield return null;
+            Despawn(inst.transform);
         }
 
         public AudioSource Spawn(AudioSource prefab) { return Spawn(prefab, prefab.transform.localPosition, prefab.transform.localRotation); }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's 2D physics queries: Raycast and BoxCastAll over the enabled
 // BoxCollider2D of active objects on the masked layers. A box is turned by its transform's z angle,
-// sized by size x |lossy scale| and shifted by offset. As in Unity, a ray reports a box it starts in
-// at distance 0, with the origin as the point.
+// sized by size x |lossy scale| and shifted by offset. A ray does not report a box it starts in, as
+// with Unity's "Queries Start In Colliders" off, which the game needs: each ki shot's ray starts at
+// the shot's own centre, and its own layer is in its mask.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -63,6 +64,7 @@ namespace UnityEngine
                 Vector2 o = ToLocal(origin, box.Center, box.Angle);
                 Vector2 d = Quaternion.Euler(0, 0, -box.Angle) * (Vector3)dir;
                 Vector2 h = box.HalfSize;
+                if (Mathf.Abs(o.x) <= h.x && Mathf.Abs(o.y) <= h.y) continue;
                 float tMin = 0, tMax = distance;
                 if (!Slab(o.x, d.x, h.x, ref tMin, ref tMax) || !Slab(o.y, d.y, h.y, ref tMin, ref tMax)) continue;
                 if (best.collider == null || tMin < best.distance)
