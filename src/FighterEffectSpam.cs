@@ -43,13 +43,12 @@ public class FighterEffectSpam : MonoBehaviour
 
     public Transform SpawnPrefab(Transform prefab)
     {
-        Transform inst = _pool.Spawn(prefab);
-        ParticleSystem particle = inst.GetComponent<ParticleSystem>();
+        ParticleSystem particle = prefab.GetComponent<ParticleSystem>();
         if (particle != null)
         {
-            _pool.Despawn(inst, particle.duration);
+            return _pool.Spawn(particle, prefab.localPosition, prefab.localRotation).transform;
         }
-        return inst;
+        return _pool.Spawn(prefab);
     }
 
     public void DespawnPrefab(Transform inst)
