@@ -157,6 +157,7 @@ public class BigBang : BaseSkill
                         {
                             endSkill = true;
                             DoExplosion(area.parent, hit[i].point);
+                            break;
                         }
                     }
                 }

@@ -132,6 +132,7 @@ public class BigKiblast : BaseSkill
                             Transform tmpTrans = m_Owner.effectSpam.SpawnPrefab(hitEnd.hitFx);
                             tmpTrans.position = m_Trans.position;
                             GetDestroy();
+                            break;
                         }
                     }
                 }
@@ -157,6 +158,7 @@ public class BigKiblast : BaseSkill
     /// </summary>
     public override void GetDestroy()
     {
+        endSkill = true;
         this.m_Owner.effectSpam.DespawnPrefab(m_Trans);
     }
 }

@@ -169,6 +169,7 @@ public class DragonPunch : BaseSkill {
 							hitArea.parent.OnGetHit (hitEnd, boxCastHits [i].point, calculateHitDir.normalized);
 							checkHitFlag = false;
 							currentSpeed = moveSpeed;
+							break;
 						}
 					}
 				}

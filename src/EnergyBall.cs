@@ -138,6 +138,7 @@ public class EnergyBall : BaseSkill {
 						else {
 							endSkill = true;
 							DoExplosion (hitArea.parent, boxCastHits [i].point);
+							break;
 						}
 					}
 				}

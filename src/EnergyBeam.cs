@@ -241,6 +241,7 @@ public class EnergyBeam : BaseSkill {
 									hitFX.position = boxCastHits [i].point;
 
 									EndEnergyBeam ();
+									break;
 								}
 							}
 						}

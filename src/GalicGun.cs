@@ -223,6 +223,7 @@ public class GalicGun : BaseSkill {
 							spawnGO.position = hits[i].point;
 
 							EndGalickGun();
+							break;
 						}
 					}
 				}

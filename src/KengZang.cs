@@ -156,6 +156,7 @@ public class KengZang : BaseSkill {
 
 								Vector3 direction = h.parent.cacheTrans.position - m_Trans.position;
 								h.parent.OnGetHit(hitEnd, hits[i].point, direction.normalized);
+								break;
 							}
 						}
 					}

@@ -57,7 +57,11 @@ public class FightRuleTests
         Assert.Contains("view: RewardView", Game.Do("wait 3", "screen"));
 
         Fight.Versus(0, 1, passive: true);
+        // Dying in the air while facing right, the player is knocked back to the left.
+        Place(100, 300, 200);
         P.HP = 0;
+        Game.Do("wait 0.2");
+        Assert.True(P.transform.position.x < 50, "knocked back to " + P.transform.position.x);
         Assert.Contains("LOSE [lose]", Game.Do("wait 2.5", "screen"));
         Assert.Equal(StateID.DEAD_STATE, P.currentStateID);
         Assert.Equal(StateID.WIN_STATE, N.currentStateID);
@@ -94,9 +98,13 @@ public class FightRuleTests
         // The HP each warrior's ki shot, special and ultimate take off a passive Kenta, every hit to the end:
         // BigBang's four hits of 20 and its explosion of 40 make 120; a beam's five hits of 20 and its end of 100 make 200.
         int[,] damage = { { 10, 40, 200 }, { 40, 80, 200 }, { 10, 60, 200 }, { 10, 120, 200 }, { 40, 120, 200 }, { 10, 120, 200 }, { 10, 120, 200 } };
+        // Then again with three hitboxes on Kenta: a skill that meets several in one frame still deals each hit once.
+        foreach (int hitboxes in new[] { 1, 3 })
         for (int warrior = 0; warrior < 7; warrior++)
         {
             Fight.Versus(warrior, 7, passive: true);
+            HitboxArea area = N.GetComponentInChildren<HitboxArea>();
+            for (int i = 1; i < hitboxes; i++) UnityEngine.Object.Instantiate(area.gameObject).transform.SetParent(area.transform.parent, false);
             Assert.Equal(damage[warrior, 0], Watch(seen, StateID.NORMAL_KI_SKILL_STATE, "tap KI"));
             Assert.Equal(40, P.KI);
             P.KI = 60;
