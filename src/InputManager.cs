@@ -40,8 +40,8 @@ public class InputManager
         moveY = ControlFreak2.CF2Input.GetAxis("Vertical");
         Vector2 move = new Vector2(moveX, moveY);
         // Normalizing stops diagonal input from exceeding length 1, e.g. (1,1) becomes about
-        // (0.71,0.71); a zero vector stays zero.
-        move.Normalize();
+        // (0.71,0.71); a shorter tilt keeps its length.
+        if (move.magnitude > 1f) move.Normalize();
         moveX = move.x;
         moveY = move.y;
         attack = ControlFreak2.CF2Input.GetButtonDown("ATK");

@@ -66,6 +66,7 @@ public class KiBlast : BaseSkill {
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;
+			m_IsCollider = false;
 			GetDestroy();
 		}
 

@@ -87,6 +87,7 @@ public class KiBlastSpecial : BaseSkill {
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;
+			m_IsCollider = false;
 			GetDestroy();
 		}
 

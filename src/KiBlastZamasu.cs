@@ -71,6 +71,7 @@ public class KiBlastZamasu : BaseSkill {
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;
+			m_IsCollider = false;
 			GetDestroy();
 		}
 

@@ -111,6 +111,7 @@ public class KiGhostSpecial : BaseSkill {
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;
+			m_IsCollider = false;
 			GetDestroy();
 		}
 

@@ -19,6 +19,8 @@ public class NPCChargeEnergyState : BasicState
         if (_parent.IsMaxKi)
         {
             isMaxKi = true;
+            // No wind-up at full ki: letting go of the charge ends the state at once.
+            waitTime = -1;
             if (!_parent.canPowerUp)
             {
                 _parent.PlayAnimation(AnimationIndex.IDLE);

@@ -47,8 +47,8 @@ public class NPCDeadState : BasicState
         {
             _velocity.y -= gravity * Time.deltaTime;
 
-            if (_velocity.x > 0)
-                _velocity.x = _velocity.x - friction * Time.deltaTime;
+            if (Mathf.Abs(_velocity.x) > friction * Time.deltaTime)
+                _velocity.x = _velocity.x - Mathf.Sign(_velocity.x) * friction * Time.deltaTime;
             else
                 _velocity.x = 0;
 

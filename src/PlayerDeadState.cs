@@ -58,10 +58,9 @@ public class PlayerDeadState : BasicState
             // update position
             _velocity.y -= gravity * Time.deltaTime;
 
-            // Friction only reduces positive x speed; any leftward speed is zeroed at once instead
-            // of slowing down.
-            if (_velocity.x > 0)
-                _velocity.x = _velocity.x - friction * Time.deltaTime;
+            // Friction slows the x speed toward zero in either direction.
+            if (Mathf.Abs(_velocity.x) > friction * Time.deltaTime)
+                _velocity.x = _velocity.x - Mathf.Sign(_velocity.x) * friction * Time.deltaTime;
             else
                 _velocity.x = 0;
 

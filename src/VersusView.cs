@@ -88,7 +88,7 @@ public class VersusView : View
         // the step names. The previous P1 and map picks are then marked again.
         currentStep = ChooseStep.CHOOSE_P1_WARRIOR;
         OnChooseFighter(currentP1Warrior);
-        OnChooseStage(currentMap);
+        mapList[currentMap].SetChoosed(isChoosed: true);
         warriorListContent.GetComponent<GridLayoutGroup>().enabled = false;
         warriorListContent.GetComponent<ContentSizeFitter>().enabled = false;
         mapListContent.GetComponent<GridLayoutGroup>().enabled = false;

@@ -142,6 +142,18 @@ public class FightTests
         Game.Do("wait 0.4");
         Assert.Equal(StateID.HIT_HARD_STATE, N.currentStateID);
         Assert.Equal(1000 - 12 * 2 - 12 * 3, (int)N.HP);
+
+        // Powered up from full ki with no charge before, at full ki again the first charge ends when it is released.
+        Fight.Versus(0, 1, passive: true);
+        P.KI = 100;
+        Game.Do("hold CHARGE", "wait 0.1");
+        Assert.Equal(StateID.POWER_UP_STATE, P.currentStateID);
+        Game.Do("release CHARGE", "wait 1.5");
+        P.KI = 100;
+        Game.Do("hold CHARGE", "wait 0.2");
+        Assert.Equal(StateID.CHARGE_KI_STATE, P.currentStateID);
+        Game.Do("release CHARGE", "wait 0.1");
+        Assert.Equal(StateID.IDLE_STATE, P.currentStateID);
     }
 
     [Fact]

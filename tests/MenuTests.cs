@@ -164,7 +164,12 @@ public class MenuTests
         Assert.Equal(300f, The("MapList").anchoredPosition.y, 1);
         Game.Do("click VersusView.OnBack", "wait 1");
         Assert.Equal(1000f, The("MapList").anchoredPosition.y, 1);
-        Game.Do("click VersusView.OnDone", "wait 1", "click StageItem#2.BTN_CHOOSE", "click VersusView.OnDone");
+        // The chosen map is still marked when the player leaves and comes back.
+        Game.Do("click VersusView.OnDone", "wait 1", "click StageItem#2.BTN_CHOOSE", "click VersusView.OnBack", "click VersusView.OnBack",
+            "click VersusView.OnBack", "wait 1", "click MenuView.OnPlay", "wait 1", "click SelectModeView.OnGo", "wait 1",
+            "click VersusView.OnDone", "click VersusView.OnDone", "wait 1");
+        Assert.Contains("Map [map_03]\n  Choosed [choosed]", Game.Screen());
+        Game.Do("click VersusView.OnDone");
 
         Assert.Equal(3, GameManager.I.map_id);
         Assert.Equal(1, GameManager.I.player_id);
