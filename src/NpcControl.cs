@@ -57,9 +57,9 @@ public class NpcControl : BaseCharacter
 
     private void MakeFSM()
     {
-        // Sized by raw StateID value; any StateID of 30 or more would throw in GetState. Slots
+        // Sized by raw StateID value; any StateID of MAX or more would throw in GetState. Slots
         // with no state stay null, and GetState returns null for them.
-        allState = new BasicState[30];
+        allState = new BasicState[(int) StateID.MAX];
         allState[(int) StateID.NULL_STATE] = new NullState();
         allState[(int) StateID.IDLE_STATE] = new NPCIdleState(this);
         allState[(int) StateID.MOVE_STATE] = new NPCMoveState(this);

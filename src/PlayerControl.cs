@@ -64,12 +64,12 @@ public class PlayerControl : BaseCharacter
     }
 
     /// <summary>
-    /// Every StateID cast to an index must be below 30. Slots left unfilled stay null, and
+    /// Every StateID cast to an index must be below StateID.MAX. Slots left unfilled stay null, and
     /// ChangeState and ChangeQueueState ignore them.
     /// </summary>
     private void MakeFSM()
     {
-        allState = new BasicState[30];
+        allState = new BasicState[(int)StateID.MAX];
         allState[(int)StateID.NULL_STATE] = new NullState();
         allState[(int)StateID.IDLE_STATE] = new PlayerIdleState(this);
         allState[(int)StateID.MOVE_STATE] = new PlayerMoveState(this);
