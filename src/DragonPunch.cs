@@ -111,7 +111,7 @@ public class DragonPunch : BaseSkill {
 		Vector2 boxCastSize = boxCollider2D.size;
 
 		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(tempScale, boxCastSize, 
-			m_Trans.eulerAngles.z, Vector2.zero, 0, (int)targetMask);
+			m_Trans.eulerAngles.z, Vector2.zero, 0, targetMask);
 
 		int hitLen = boxCastHits.Length;
 		if (hitLen > 0) {

@@ -171,7 +171,7 @@ public class EnergyBeam : BaseSkill {
 
 		Vector2 boxCastSize = new Vector2 (width, height);
 		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(midpoint, boxCastSize, 
-			startPoint.eulerAngles.z, Vector2.zero, 0, (int)targetMask);
+			startPoint.eulerAngles.z, Vector2.zero, 0, targetMask);
 
 		// These flags are recalculated on every check; after an opponent is found in the loop, a
 		// later beam contact no longer counts as hitting a beam.
@@ -262,7 +262,7 @@ public class EnergyBeam : BaseSkill {
 
 		Vector2 boxCastSize = new Vector2 (2000, height);
 		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(_endPoint, boxCastSize, 
-			startPoint.eulerAngles.z, Vector2.zero, 0, (int)targetMask);
+			startPoint.eulerAngles.z, Vector2.zero, 0, targetMask);
 
 
 		int hitLen = boxCastHits.Length;

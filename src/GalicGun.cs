@@ -165,7 +165,7 @@ public class GalicGun : BaseSkill {
 		Vector2 size = new Vector2(dis, height);
 
 		// A zero-distance box cast acts as an overlap test over the whole current beam area.
-		RaycastHit2D[] hits = Physics2D.BoxCastAll(center, size, startPoint.eulerAngles.z, Vector2.zero, 0, (int)targetMask);
+		RaycastHit2D[] hits = Physics2D.BoxCastAll(center, size, startPoint.eulerAngles.z, Vector2.zero, 0, targetMask);
 		// Reset every frame so the winner only slows to plain 200 while still pushing against a
 		// beam.
 		isHittingKiBeam = false;
@@ -240,7 +240,7 @@ public class GalicGun : BaseSkill {
 		Vector3 startPos = startPoint.position;
 		Vector3 endPos = startPos + endDirection*1000;
 		Vector2 size = new Vector2(2000, height);
-		RaycastHit2D[] hits = Physics2D.BoxCastAll(endPos, size, startPoint.eulerAngles.z, Vector2.zero, 0, (int)targetMask);
+		RaycastHit2D[] hits = Physics2D.BoxCastAll(endPos, size, startPoint.eulerAngles.z, Vector2.zero, 0, targetMask);
 		int count = hits.Length;
 		if(count > 0) {
 			for (int i = 0; i < count; i++) {

@@ -103,7 +103,7 @@ public class KengZang : BaseSkill {
 
 		Vector2 size = boxCollider2D.size;
 
-		RaycastHit2D[] hits =  Physics2D.BoxCastAll(center, size, m_Trans.eulerAngles.z, Vector2.zero, 0, (int)targetMask);
+		RaycastHit2D[] hits =  Physics2D.BoxCastAll(center, size, m_Trans.eulerAngles.z, Vector2.zero, 0, targetMask);
 		int count = hits.Length;
 		if(count > 0) {
 			for (int i = 0; i < count; i++) {

@@ -74,7 +74,7 @@ public class KiBlast : BaseSkill {
 	}
 
 	private void CheckHit(Vector2 move) {
-		RaycastHit2D hit =  Physics2D.Raycast(m_Trans.position, m_Trans.right, move.magnitude, (int)targetMask);
+		RaycastHit2D hit =  Physics2D.Raycast(m_Trans.position, m_Trans.right, move.magnitude, targetMask);
 		if (hit) {
 			m_IsCollider = true;
 			if (hit.collider.CompareTag("KI_MOVE")) {

@@ -120,7 +120,7 @@ public class KiGhostSpecial : BaseSkill {
 
 	private void CheckHit(Vector2 move) {
 		// The ray uses the same direction as movement and checks the step before it is taken.
-		RaycastHit2D hit =  Physics2D.Raycast(m_Trans.position, moveDirection, move.magnitude, (int)targetMask);
+		RaycastHit2D hit =  Physics2D.Raycast(m_Trans.position, moveDirection, move.magnitude, targetMask);
 		if (hit) {
 			m_IsCollider = true;
 			if (hit.collider.CompareTag("KI_MOVE")) {

@@ -132,10 +132,10 @@ public class NpcControl : BaseCharacter
             canTransform = false;
             ConfigBossRecord bossConfigData =
                 ConfigDataManager.configBoss.GetRecord(SingletonMono<DataManager>.I.saveData.bossData.bossID);
-            maxHP = (XorInt) bossConfigData.hp;
+            maxHP = bossConfigData.hp;
             // HP carries over damage saved from earlier attempts, for example hp 5000 with 1200
             // damaged starts at 3800.
-            HP = (XorInt) (bossConfigData.hp - SingletonMono<DataManager>.I.saveData.bossData.bossDamaged);
+            HP = bossConfigData.hp - SingletonMono<DataManager>.I.saveData.bossData.bossDamaged;
         }
         else if (SingletonMono<GameManager>.I.gameMode == GameMode.CHALLENGES)
         {
@@ -473,7 +473,7 @@ public class NpcControl : BaseCharacter
 
         // The damage type's integer value is a multiplier of the attacker's base damage: base 40
         // with type 3 gives 120.
-        int dameGot = (int) ((float) opponent.damage_base * (int) damageType);
+        int dameGot = (int) (opponent.damage_base * (int) damageType);
         HP -= dameGot;
     }
 

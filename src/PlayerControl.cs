@@ -10,7 +10,7 @@ public class PlayerControl : BaseCharacter
     {
         team = TEAM.BLUE;
         // Training mode is read once here; OnGetDame then skips all HP loss for this fighter.
-        _trainingMode = SingletonMono<GameManager>.I.gameMode == GameMode.TRANING ? true : false;
+        _trainingMode = SingletonMono<GameManager>.I.gameMode == GameMode.TRANING;
         // levelPowerInfo and hub must be set before MakeFighter and MakeFSM, which read them.
         this.levelPowerInfo = _lvPowerInfo;
         hub = SingletonMono<InGameGUI>.I.p1Hub;
@@ -188,9 +188,9 @@ public class PlayerControl : BaseCharacter
 
         // HP moves by the change in max HP, so the damage already taken carries over. For example,
         // HP 300 with old max 1000 and new max 1500 gives HP 800.
-        int oldMaxHP = (int)this.maxHP;
+        int oldMaxHP = this.maxHP;
         this.maxHP = powerData.max_hp;
-        this.HP = (int)(this.HP + (int)this.maxHP - oldMaxHP);
+        this.HP = this.HP + this.maxHP - oldMaxHP;
 
         this.def = powerData.def;
 
@@ -219,15 +219,15 @@ public class PlayerControl : BaseCharacter
         canPowerUp = false;
         this.outlineEffect.SetOutlineColor(levelPowerInfo.outlineColor);
 
-        int newPowerLv = (int)this.levelPowerInfo.powerLv + 1;
+        int newPowerLv = this.levelPowerInfo.powerLv + 1;
         ConfigWarriorPowerRecord powerData = ConfigDataManager.configWarriorPower.GetRecord(newPowerLv);
             this.maxKI = powerData.max_ki;
         this.KI = this.maxKI / 2;
 
         // Same HP carry-over as TransformPower. KI is reset to half of the new max.
-        int oldMaxHP = (int)this.maxHP;
+        int oldMaxHP = this.maxHP;
         this.maxHP = powerData.max_hp;
-        this.HP = (int)(this.HP + (int)this.maxHP - oldMaxHP);
+        this.HP = this.HP + this.maxHP - oldMaxHP;
 
         this.def = powerData.def;
 
@@ -527,8 +527,8 @@ public class PlayerControl : BaseCharacter
 
         // Damage is the attacker's damage_base times the integer value of damageType, truncated.
         // For example, 1.5 × 3 = 4.5 deals 4.
-        int tmpDamage = (int)((float)this.opponent.damage_base * (int)damageType);
-        this.HP = this.HP - (int)tmpDamage;
+        int tmpDamage = (int)(this.opponent.damage_base * (int)damageType);
+        this.HP = this.HP - tmpDamage;
     }
 
     public override void OnGetHit(HitData hitData, Vector3 hitPosition, Vector3 atkDirection)

@@ -43,7 +43,7 @@ public class TournamentView : View
             // A fighter is marked as matching when eliminated at its round after the tournament
             // moved past it, for example knocked out in round 0 once currentRound is 1.
             var isMatching = warriorData.currentRound == 0 && SingletonMono<TournamentManager>.I.tournamentData.currentRound > 0;
-            var isPlayer = (i == 0) ? true : false;
+            var isPlayer = i == 0;
             firstRoundItem[i].SetData(warriorAvatar, isMatching, isPlayer);
 
             if (isReach2ndRound == true)
