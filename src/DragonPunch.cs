@@ -46,7 +46,6 @@ public class DragonPunch : BaseSkill {
 		runTime = 0;
 		hitTime = 0;
 
-		runTime = 0;
 		checkHitFlag = true;
 
 		UpdateAtkDirection ();
@@ -106,11 +105,11 @@ public class DragonPunch : BaseSkill {
 	/// at its current rotation.
 	/// </summary>
 	void CheckHit() {
-		Vector3 tempScale = m_Trans.position;
+		Vector3 boxCastCenter = m_Trans.position;
 
 		Vector2 boxCastSize = boxCollider2D.size;
 
-		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(tempScale, boxCastSize, 
+		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(boxCastCenter, boxCastSize, 
 			m_Trans.eulerAngles.z, Vector2.zero, 0, targetMask);
 
 		int hitLen = boxCastHits.Length;

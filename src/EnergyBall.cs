@@ -83,11 +83,11 @@ public class EnergyBall : BaseSkill {
 	/// Zero-distance box cast used as an overlap test at the ball's position and rotation.
 	/// </summary>
 	void CheckHit() {
-		Vector3 tempScale = m_Trans.position;
+		Vector3 boxCastCenter = m_Trans.position;
 
 		Vector2 boxCastSize = boxCollider2D.size;
 
-		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(tempScale, boxCastSize, 
+		RaycastHit2D[] boxCastHits = Physics2D.BoxCastAll(boxCastCenter, boxCastSize, 
 			m_Trans.eulerAngles.z, Vector2.zero, 0, targetMask);
 
 		int hitLen = boxCastHits.Length;

@@ -43,7 +43,7 @@ public class GalicGun : BaseSkill {
 	private int hitTime;
 
 	private bool isStartedPowerFight;
-	private bool WaitForGetPower;
+	private bool isWaitingForPower;
 	private bool isWinPowerFight;
 	private bool isEndPowerFight;
 
@@ -72,7 +72,7 @@ public class GalicGun : BaseSkill {
 		hitTime = 0;
 
 		isStartedPowerFight = false;
-		WaitForGetPower = false;
+		isWaitingForPower = false;
 
 		isEndPowerFight = false;
 
@@ -111,7 +111,7 @@ public class GalicGun : BaseSkill {
 		}
 
 		// While the duel result is pending the beam freezes completely: no growth, no hit checks.
-		if (WaitForGetPower) {
+		if (isWaitingForPower) {
 			return;
 		}
 
@@ -214,13 +214,13 @@ public class GalicGun : BaseSkill {
 								lastHitTime = Time.time;
 								h.parent.OnGetHit(hitNormal, hits[i].point, startPoint.right);
 									
-								Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
-								spawnGO.position = h.parent.cacheTrans.position + startPoint.right * -10;
+								Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
+								hitFX.position = h.parent.cacheTrans.position + startPoint.right * -10;
 							}
 						} else {
 							h.parent.OnGetHit(hitData, hits[i].point, startPoint.right);
-							Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(hitData.hitFx);
-							spawnGO.position = hits[i].point;
+							Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitData.hitFx);
+							hitFX.position = hits[i].point;
 
 							EndGalickGun();
 							break;
@@ -263,7 +263,7 @@ public class GalicGun : BaseSkill {
 	}
 
 	private IEnumerator WaitForPlayerGetPower() {
-		WaitForGetPower = true;
+		isWaitingForPower = true;
 
 		SingletonMono<InGameGUI>.I.powerBar.ActivePowerBar();
 		yield return null;
@@ -283,7 +283,7 @@ public class GalicGun : BaseSkill {
 		} else {
 			SingletonMono<InGameGUI>.I.powerBar.SetResult(score, "LOSE");
 		}
-		WaitForGetPower = false;
+		isWaitingForPower = false;
 			
 		// Flags are cleared before the one-second result display, but movement stays at zero speed
 		// until the results are applied.
@@ -299,12 +299,12 @@ public class GalicGun : BaseSkill {
 	/// applies a result itself.
 	/// </summary>
 	private IEnumerator WaitForBotGetPower() {
-		WaitForGetPower = true;
+		isWaitingForPower = true;
 
 		yield return null;
 		skillPower = UnityEngine.Random.Range(600, 1000);
 
-		WaitForGetPower = false;
+		isWaitingForPower = false;
 	}
 
 	public override void SetPowerFightResult(bool isWin) {

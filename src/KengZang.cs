@@ -56,7 +56,6 @@ public class KengZang : BaseSkill {
 		runTime = 0;
 		hitTime = 0;
 
-		runTime = 0;
 		// The aim is fixed at init; the ball does not home after launch.
 		Vector3 direction = m_Owner.opponent.cacheTrans.position - m_Trans.position;
 		m_Trans.right = direction.normalized;
@@ -141,8 +140,8 @@ public class KengZang : BaseSkill {
 								currentSpeed = 40;
 								hitTime += 1;
 								lastHitTime = Time.time;
-								Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
-								spawnGO.position = h.parent.cacheTrans.position;
+								Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
+								hitFX.position = h.parent.cacheTrans.position;
 
 								Vector3 direction = h.parent.cacheTrans.position - m_Trans.position;
 								h.parent.OnGetHit(hitNormal, hits[i].point, direction.normalized);
@@ -151,8 +150,8 @@ public class KengZang : BaseSkill {
 							if ((Time.time - lastHitTime) > 0.07f) {
 								currentSpeed = moveSpeed;
 								checkHitFlag = false;
-								Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(hitEnd.hitFx);
-								spawnGO.position = h.parent.cacheTrans.position;
+								Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitEnd.hitFx);
+								hitFX.position = h.parent.cacheTrans.position;
 
 								Vector3 direction = h.parent.cacheTrans.position - m_Trans.position;
 								h.parent.OnGetHit(hitEnd, hits[i].point, direction.normalized);

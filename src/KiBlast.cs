@@ -44,9 +44,9 @@ public class KiBlast : BaseSkill {
 	private void OnDespawned(PathologicalGames.SpawnPool pool)
 	{
 		if (m_IsCollider) {
-			Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
-			spawnGO.position = m_Trans.position;
-			spawnGO.right = m_Trans.right;
+			Transform hitFX = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
+			hitFX.position = m_Trans.position;
+			hitFX.right = m_Trans.right;
 		}
 	}
 
@@ -56,13 +56,13 @@ public class KiBlast : BaseSkill {
 		}
 
 		currentSpd +=  acc * Time.deltaTime;
-		Vector3 moveNomarlize = m_Trans.right * currentSpd * Time.deltaTime;
+		Vector3 move = m_Trans.right * currentSpd * Time.deltaTime;
 
 		// Hit testing uses this frame's step before moving, so fast shots cannot pass through thin
 		// colliders.
-		CheckHit(moveNomarlize);
+		CheckHit(move);
 
-		m_Trans.position += moveNomarlize;
+		m_Trans.position += move;
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;

@@ -63,8 +63,8 @@ public class KiBlastSpecial : BaseSkill {
 	private void OnDespawned(PathologicalGames.SpawnPool pool)
 	{
 		if (m_IsCollider) {
-			Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
-			spawnGO.position = m_Trans.position;
+			Transform hitFX = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
+			hitFX.position = m_Trans.position;
 		}
 	}
 
@@ -77,13 +77,13 @@ public class KiBlastSpecial : BaseSkill {
 			return;
 		}
 
-		Vector3 moveNomarlize = m_Trans.right * currentSpd * Time.deltaTime;
+		Vector3 move = m_Trans.right * currentSpd * Time.deltaTime;
 
 		// The ray covers the coming step before the position advances, so no collider is skipped
 		// at high speed.
-		CheckHit(moveNomarlize);
+		CheckHit(move);
 
-		m_Trans.position += moveNomarlize;
+		m_Trans.position += move;
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;

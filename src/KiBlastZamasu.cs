@@ -52,8 +52,8 @@ public class KiBlastZamasu : BaseSkill {
 		// The impact effect is left behind only after a real collision, not when lifetime runs
 		// out.
 		if (m_IsCollider) {
-			Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
-			spawnGO.position = m_Trans.position;
+			Transform hitFX = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
+			hitFX.position = m_Trans.position;
 		}
 	}
 
@@ -63,11 +63,11 @@ public class KiBlastZamasu : BaseSkill {
 		}
 
 		currentSpd +=  acc * Time.deltaTime;
-		Vector3 moveNomarlize = m_Trans.right * currentSpd * Time.deltaTime;
+		Vector3 move = m_Trans.right * currentSpd * Time.deltaTime;
 
-		CheckHit(moveNomarlize);
+		CheckHit(move);
 
-		m_Trans.position += moveNomarlize;
+		m_Trans.position += move;
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;

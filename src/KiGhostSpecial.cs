@@ -86,8 +86,8 @@ public class KiGhostSpecial : BaseSkill {
 	private void OnDespawned(PathologicalGames.SpawnPool pool)
 	{
 		if (m_IsCollider) {
-			Transform spawnGO = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
-			spawnGO.position = m_Trans.position;
+			Transform hitFX = m_Owner.effectSpam.SpawnPrefab(m_HitData.hitFx);
+			hitFX.position = m_Trans.position;
 		}
 	}
 
@@ -103,11 +103,11 @@ public class KiGhostSpecial : BaseSkill {
 		currentSpd +=  acc * Time.deltaTime;
 		// Movement follows moveDirection rather than right, because right points backward on a
 		// flipped ghost.
-		Vector3 moveNomarlize = moveDirection * currentSpd * Time.deltaTime;
+		Vector3 move = moveDirection * currentSpd * Time.deltaTime;
 
-		CheckHit(moveNomarlize);
+		CheckHit(move);
 
-		m_Trans.position += moveNomarlize;
+		m_Trans.position += move;
 		runTime += Time.deltaTime;
 		if (runTime > lifeTime) {
 			endSkill = true;
