@@ -45,17 +45,17 @@ public class NPCHitNormalState : BasicState
 
         if (hitData.pushDirection != 0)
         {
-            var dic2D = hitDirection.ToVector2XY();
+            var direction2D = hitDirection.ToVector2XY();
             if (_parent.isFacingRight)
             {
-                dic2D = dic2D.RotateDegrees(-hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(-hitData.pushDirection);
             }
             else
             {
-                dic2D = dic2D.RotateDegrees(hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(hitData.pushDirection);
             }
 
-            hitDirection = dic2D.ToVector3(0);
+            hitDirection = direction2D.ToVector3(0);
         }
 
         _hitSpeed = movePushData.speed;
@@ -93,17 +93,17 @@ public class NPCHitNormalState : BasicState
 
         if (hitData.pushDirection != 0)
         {
-            var dic2D = hitDirection.ToVector2XY();
+            var direction2D = hitDirection.ToVector2XY();
             if (_parent.isFacingRight)
             {
-                dic2D = dic2D.RotateDegrees(-hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(-hitData.pushDirection);
             }
             else
             {
-                dic2D = dic2D.RotateDegrees(hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(hitData.pushDirection);
             }
 
-            hitDirection = dic2D.ToVector3(0);
+            hitDirection = direction2D.ToVector3(0);
         }
 
         _hitSpeed = movePushData.speed;

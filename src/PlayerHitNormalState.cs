@@ -59,19 +59,19 @@ public class PlayerHitNormalState : BasicState
         // whichever way the fighter faces.
         if (hitData.pushDirection != 0)
         {
-            var dic2D = hitDirection.ToVector2XY();
+            var direction2D = hitDirection.ToVector2XY();
             if (_parent.isFacingRight)
             {
-                dic2D = dic2D.RotateDegrees(-hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(-hitData.pushDirection);
 
             }
             else
             {
-                dic2D = dic2D.RotateDegrees(hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(hitData.pushDirection);
             }
 
             // Converted back to a Vector3 with z 0, which keeps the move flat in 2D.
-            hitDirection = dic2D.ToVector3(0);
+            hitDirection = direction2D.ToVector3(0);
         }
 
         _hitSpeed = movePushData.speed;
@@ -109,18 +109,18 @@ public class PlayerHitNormalState : BasicState
 
         if (hitData.pushDirection != 0)
         {
-            var dic2D = hitDirection.ToVector2XY();
+            var direction2D = hitDirection.ToVector2XY();
             if (_parent.isFacingRight)
             {
-                dic2D = dic2D.RotateDegrees(-hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(-hitData.pushDirection);
 
             }
             else
             {
-                dic2D = dic2D.RotateDegrees(hitData.pushDirection);
+                direction2D = direction2D.RotateDegrees(hitData.pushDirection);
             }
 
-            hitDirection = dic2D.ToVector3(0);
+            hitDirection = direction2D.ToVector3(0);
         }
 
         _hitSpeed = movePushData.speed;

@@ -169,21 +169,21 @@ public class PlayerUltimateSkillState : BasicState
 
     private void SpawnProjectile()
     {
-        Transform prefab = _parent.effectSpam.SpawnPrefab(stateData.projectile.prefab);
-        prefab.position = _parent.CalculatorSpawnPosition(stateData.projectile.offset);
-        prefab.right = m_AtkDirection;
-        m_UltimateSkill = prefab.GetComponent<BaseSkill>();
+        Transform skillClone = _parent.effectSpam.SpawnPrefab(stateData.projectile.prefab);
+        skillClone.position = _parent.CalculatorSpawnPosition(stateData.projectile.offset);
+        skillClone.right = m_AtkDirection;
+        m_UltimateSkill = skillClone.GetComponent<BaseSkill>();
         m_UltimateSkill.InitSkill(_parent, true);
     }
 
     private void SpawnPrepareEffect(int _index)
     {
-        Transform prefab = _parent.effectSpam.SpawnPrefab(stateData.prepareFx[_index].prefab);
-        prefab.position = _parent.CalculatorSpawnPosition(stateData.prepareFx[_index].offset);
-        prefab.right = m_AtkDirection;
+        Transform fxClone = _parent.effectSpam.SpawnPrefab(stateData.prepareFx[_index].prefab);
+        fxClone.position = _parent.CalculatorSpawnPosition(stateData.prepareFx[_index].offset);
+        fxClone.right = m_AtkDirection;
         if(!stateData.prepareFx[_index].isAutoDestroy)
         {
-            prepareFxSpawn.Add(prefab);
+            prepareFxSpawn.Add(fxClone);
         }
     }
 }
