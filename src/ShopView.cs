@@ -49,7 +49,7 @@ public class ShopView : View
         int firstLockedIndex = -1;
         // Only locked items get a click handler, and it is reset each refresh so handlers don't
         // stack.
-        for (int i = shopItemList.Count, j = 0; j < i; j++)
+        for (int count = shopItemList.Count, j = 0; j < count; j++)
         {
             var item = shopItemList[j];
             var index = item.warriorIndex;
@@ -98,16 +98,16 @@ public class ShopView : View
                 continue;
             }
 
-            var item = GameObject.Instantiate(shopItem);
-            item.transform.SetParent(itemListRoot);
-            item.transform.localScale = Vector3.one;
-            var shopItem2 = item.GetComponent<ShopItem>();
+            var itemObject = GameObject.Instantiate(shopItem);
+            itemObject.transform.SetParent(itemListRoot);
+            itemObject.transform.localScale = Vector3.one;
+            var item = itemObject.GetComponent<ShopItem>();
 
-            shopItem2.WARRIOR_AVATAR.sprite = warriorAvatarPack.GetSprite(ConfigDataManager.configWarrior.records[i].GetAvatar());
+            item.WARRIOR_AVATAR.sprite = warriorAvatarPack.GetSprite(ConfigDataManager.configWarrior.records[i].GetAvatar());
             // warriorIndex is the config record index, which can differ from the shop list index
             // once hidden records are skipped.
-            shopItem2.warriorIndex = i;
-            shopItemList.Add(item.GetComponent<ShopItem>());
+            item.warriorIndex = i;
+            shopItemList.Add(item);
         }
     }
 

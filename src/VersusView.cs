@@ -102,12 +102,12 @@ public class VersusView : View
         int count = records.Count;
         for (int i = 0; i < count; i++)
         {
-            GameObject gameObject = Instantiate(characterItem);
-            gameObject.transform.SetParent(warriorListContent);
-            gameObject.transform.localScale = Vector3.one;
-            CharacterItem component = gameObject.GetComponent<CharacterItem>();
-            component.InitItem(warriorAvatarPack.GetSprite(ConfigDataManager.configWarrior.records[i].GetAvatar()));
-            fighterList.Add(component);
+            GameObject itemObject = Instantiate(characterItem);
+            itemObject.transform.SetParent(warriorListContent);
+            itemObject.transform.localScale = Vector3.one;
+            CharacterItem item = itemObject.GetComponent<CharacterItem>();
+            item.InitItem(warriorAvatarPack.GetSprite(ConfigDataManager.configWarrior.records[i].GetAvatar()));
+            fighterList.Add(item);
         }
     }
 
@@ -120,7 +120,7 @@ public class VersusView : View
     {
         List<ConfigWarriorRecord> records = ConfigDataManager.configWarrior.records;
         int count = records.Count;
-        bool flag = true;
+        bool canOfferUnlock = true;
         for (int i = 0; i < count; i++)
         {
             // Per-iteration copy: the for loop variable is shared, so a closure capturing i would
@@ -138,19 +138,19 @@ public class VersusView : View
                     SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CHOOSE);
                     OnChooseFighter(fighterIndex);
                 });
-                flag = true;
+                canOfferUnlock = true;
                 continue;
             }
 
-            if (flag)
+            if (canOfferUnlock)
             {
                 int unlock_power = ConfigDataManager.configWarrior.records[i].unlock_power;
                 item.ShowData(isUnlock: false, showUnlock: true, unlock_power);
                 item.BTN_CHOOSE.onClick.AddListener(delegate
                 {
                     SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CHOOSE);
-                    YesNoDialogParams viewParams = new YesNoDialogParams("Unlock", unlock_power.ToString(), null);
-                    DialogManager.Show(DialogIndex.UnlockWarriorDialog, viewParams);
+                    YesNoDialogParams unlockParams = new YesNoDialogParams("Unlock", unlock_power.ToString(), null);
+                    DialogManager.Show(DialogIndex.UnlockWarriorDialog, unlockParams);
                 });
             }
             else
@@ -159,12 +159,12 @@ public class VersusView : View
                 item.BTN_CHOOSE.onClick.AddListener(delegate
                 {
                     SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CHOOSE);
-                    MessageDialogParams viewParams2 = new MessageDialogParams("This warrior can`t be unlocked yet!!");
-                    DialogManager.Show(DialogIndex.MessageDialog, viewParams2);
+                    MessageDialogParams messageParams = new MessageDialogParams("This warrior can`t be unlocked yet!!");
+                    DialogManager.Show(DialogIndex.MessageDialog, messageParams);
                 });
             }
 
-            flag = false;
+            canOfferUnlock = false;
         }
     }
 
@@ -175,12 +175,12 @@ public class VersusView : View
         int count = records.Count;
         for (int i = 0; i < count; i++)
         {
-            GameObject gameObject = Instantiate(mapItem);
-            gameObject.transform.SetParent(mapListContent);
-            gameObject.transform.localScale = Vector3.one;
-            StageItem component = gameObject.GetComponent<StageItem>();
-            component.InitItem(mapImagePack.GetSprite(ConfigDataManager.configBattleMap.records[i].image));
-            mapList.Add(component);
+            GameObject itemObject = Instantiate(mapItem);
+            itemObject.transform.SetParent(mapListContent);
+            itemObject.transform.localScale = Vector3.one;
+            StageItem item = itemObject.GetComponent<StageItem>();
+            item.InitItem(mapImagePack.GetSprite(ConfigDataManager.configBattleMap.records[i].image));
+            mapList.Add(item);
         }
     }
 
