@@ -154,8 +154,8 @@ public class GalicGun : BaseSkill {
 		// When a losing beam shrinks below its starting length the owner's state is refreshed,
 		// ending the move from the character side.
 		if (currentDistance < startDistance) {
-			UltimateSkillStateParam p = new UltimateSkillStateParam(true, true, true);
-			m_Owner.currentState.RefreshState(p);
+			UltimateSkillStateParam param = new UltimateSkillStateParam(true, true, true);
+			m_Owner.currentState.RefreshState(param);
 		}
 	}
 
@@ -189,8 +189,8 @@ public class GalicGun : BaseSkill {
 							if(!isStartedPowerFight && skill.CanHitOppenent() && CanHitOppenent()) {
 								isStartedPowerFight = true;
 								opUltimateSkill = skill;
-								UltimateSkillStateParam p = new UltimateSkillStateParam(false, true, false);
-								m_Owner.currentState.RefreshState(p);
+								UltimateSkillStateParam param = new UltimateSkillStateParam(false, true, false);
+								m_Owner.currentState.RefreshState(param);
 								currentSpeed = 0;
 
 								if (m_Owner is PlayerControl) {
@@ -204,21 +204,21 @@ public class GalicGun : BaseSkill {
 						}
 					}
 				} else {
-					HitboxArea h = hits[i].collider.GetComponent<HitboxArea>();
-					if(h != null) {
+					HitboxArea hitArea = hits[i].collider.GetComponent<HitboxArea>();
+					if(hitArea != null) {
 						// The first five contacts deal the light hit at most every 0.15 s; the
 						// next contact deals the finishing hit and ends the beam.
 						if (hitTime < 5) {
 							if ((Time.time - lastHitTime) > 0.15f) {
 								hitTime += 1;
 								lastHitTime = Time.time;
-								h.parent.OnGetHit(hitNormal, hits[i].point, startPoint.right);
+								hitArea.parent.OnGetHit(hitNormal, hits[i].point, startPoint.right);
 									
 								Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
-								hitFX.position = h.parent.cacheTrans.position + startPoint.right * -10;
+								hitFX.position = hitArea.parent.cacheTrans.position + startPoint.right * -10;
 							}
 						} else {
-							h.parent.OnGetHit(hitData, hits[i].point, startPoint.right);
+							hitArea.parent.OnGetHit(hitData, hits[i].point, startPoint.right);
 							Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitData.hitFx);
 							hitFX.position = hits[i].point;
 
@@ -252,8 +252,8 @@ public class GalicGun : BaseSkill {
 					continue;
 				}
 
-				HitboxArea h = hits[i].collider.GetComponent<HitboxArea>();
-				if(h != null) {
+				HitboxArea hitArea = hits[i].collider.GetComponent<HitboxArea>();
+				if(hitArea != null) {
 					return true;
 				}
 			}
@@ -326,8 +326,8 @@ public class GalicGun : BaseSkill {
 
 		// The beam collapses vertically over 0.1 s before the owner's state is released.
 		_mTrans.DOScaleY(0.1f, 0.1f).OnComplete(() => {
-			UltimateSkillStateParam p = new UltimateSkillStateParam(true, false, false);
-			m_Owner.currentState.RefreshState(p);
+			UltimateSkillStateParam param = new UltimateSkillStateParam(true, false, false);
+			m_Owner.currentState.RefreshState(param);
 		});
 	}
 

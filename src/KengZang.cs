@@ -130,8 +130,8 @@ public class KengZang : BaseSkill {
 						}
 					}
 				} else {
-					HitboxArea h = hits[i].collider.GetComponent<HitboxArea>();
-					if(h != null) {
+					HitboxArea hitArea = hits[i].collider.GetComponent<HitboxArea>();
+					if(hitArea != null) {
 						// The first contact slows the ball to 40 and deals the normal hit; a later
 						// contact restores speed, deals the end hit and disables further hit
 						// checks.
@@ -141,20 +141,20 @@ public class KengZang : BaseSkill {
 								hitTime += 1;
 								lastHitTime = Time.time;
 								Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
-								hitFX.position = h.parent.cacheTrans.position;
+								hitFX.position = hitArea.parent.cacheTrans.position;
 
-								Vector3 direction = h.parent.cacheTrans.position - m_Trans.position;
-								h.parent.OnGetHit(hitNormal, hits[i].point, direction.normalized);
+								Vector3 direction = hitArea.parent.cacheTrans.position - m_Trans.position;
+								hitArea.parent.OnGetHit(hitNormal, hits[i].point, direction.normalized);
 							}
 						} else {
 							if ((Time.time - lastHitTime) > 0.07f) {
 								currentSpeed = moveSpeed;
 								checkHitFlag = false;
 								Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitEnd.hitFx);
-								hitFX.position = h.parent.cacheTrans.position;
+								hitFX.position = hitArea.parent.cacheTrans.position;
 
-								Vector3 direction = h.parent.cacheTrans.position - m_Trans.position;
-								h.parent.OnGetHit(hitEnd, hits[i].point, direction.normalized);
+								Vector3 direction = hitArea.parent.cacheTrans.position - m_Trans.position;
+								hitArea.parent.OnGetHit(hitEnd, hits[i].point, direction.normalized);
 								break;
 							}
 						}

@@ -111,9 +111,9 @@ public class KiBlastSpecial : BaseSkill {
 				return;
 			}
 
-			HitboxArea h = hit.collider.GetComponent<HitboxArea>();
-			if(h != null) {
-				h.parent.OnGetHit(m_HitData, m_Trans.position, m_Trans.right);
+			HitboxArea hitArea = hit.collider.GetComponent<HitboxArea>();
+			if(hitArea != null) {
+				hitArea.parent.OnGetHit(m_HitData, m_Trans.position, m_Trans.right);
 			}
 			// Any other collider in the target mask ends the shot, whether or not it is a fighter
 			// hitbox.

@@ -96,9 +96,9 @@ public class KiBlastZamasu : BaseSkill {
 				return;
 			}
 
-			HitboxArea h = hit.collider.GetComponent<HitboxArea>();
-			if(h != null) {
-				h.parent.OnGetHit(m_HitData, m_Trans.position, m_Trans.right);
+			HitboxArea hitArea = hit.collider.GetComponent<HitboxArea>();
+			if(hitArea != null) {
+				hitArea.parent.OnGetHit(m_HitData, m_Trans.position, m_Trans.right);
 			}
 			m_Owner.effectSpam.DespawnPrefab(m_Trans);
 		}

@@ -134,9 +134,9 @@ public class KiGhostSpecial : BaseSkill {
 				return;
 			}
 
-			HitboxArea h = hit.collider.GetComponent<HitboxArea>();
-			if(h != null) {
-				h.parent.OnGetHit(m_HitData, m_Trans.position, moveDirection);
+			HitboxArea hitArea = hit.collider.GetComponent<HitboxArea>();
+			if(hitArea != null) {
+				hitArea.parent.OnGetHit(m_HitData, m_Trans.position, moveDirection);
 			}
 			m_Owner.effectSpam.DespawnPrefab(m_Trans);
 		}

@@ -80,8 +80,8 @@ public class NPCSpecialSkillState : BasicState
             else
             {
                 isActivedSkill = true;
-                int c = skillList.Count;
-                for (int i = 0; i < c; i++)
+                int skillCount = skillList.Count;
+                for (int i = 0; i < skillCount; i++)
                 {
                     skillList[i].OnActiveSkill(true);
                 }

@@ -91,8 +91,8 @@ public class PlayerSpecialSkillState : BasicState
             else
             {
                 isActivedSkill = true;
-                int c = skillList.Count;
-                for (int i = 0; i < c; i++)
+                int skillCount = skillList.Count;
+                for (int i = 0; i < skillCount; i++)
                 {
                     skillList[i].OnActiveSkill(true);
                 }
