@@ -215,8 +215,7 @@ public class NpcControl : BaseCharacter
     private void ChangeAnimationController(string animatorController)
     {
         string path = string.Format("Animator/{0}", animatorController);
-        RuntimeAnimatorController ani = (RuntimeAnimatorController) Resources.Load(path);
-        animator.runtimeAnimatorController = ani;
+        animator.runtimeAnimatorController = (RuntimeAnimatorController) Resources.Load(path);
     }
 
     protected override void _Update()

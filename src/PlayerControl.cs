@@ -248,9 +248,8 @@ public class PlayerControl : BaseCharacter
     /// </summary>
     private void ChangeAnimationController(string animatorController)
     {
-        string s = string.Format("Animator/{0}", animatorController);
-        UnityEngine.RuntimeAnimatorController runtimeAnimatorController = (UnityEngine.RuntimeAnimatorController)Resources.Load(s);
-        animator.runtimeAnimatorController = runtimeAnimatorController;
+        string path = string.Format("Animator/{0}", animatorController);
+        animator.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(path);
     }
 
     /// <summary>
