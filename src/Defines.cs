@@ -1,20 +1,20 @@
 using UnityEngine;
 
+/// <summary>
+/// Unity stores enum fields as their numbers, so renumbering an entry changes saved inspector
+/// values. This holds for every enum in this file.
+/// </summary>
 public enum DialogGroupIndex
 {
-    /// <summary>
-    /// Unity stores enum fields as their numbers, so renumbering an entry changes saved inspector
-    /// values. This holds for every enum in this file.
-    /// </summary>
     MainDialogGroup = 0,
     InGameDialogGroup = 1
 }
 
+/// <summary>
+/// The numbers are explicit and not contiguous. Keep existing values when adding entries.
+/// </summary>
 public enum DialogIndex
 {
-    /// <summary>
-    /// The numbers are explicit and not contiguous. Keep existing values when adding entries.
-    /// </summary>
     NONE = -1,
     PauseDialog = 0,
     MessageDialog = 2,
@@ -242,12 +242,12 @@ public enum HitDataIndexName
     SPECIAL_SKILL_END = 17
 }
 
+/// <summary>
+/// Each name matches its number, for example DAMAGE_X_6 is 6. Values such as 5 are not defined.
+/// </summary>
 public enum HitDamageType
 {
     NONE = 0,
-    /// <summary>
-    /// Each name matches its number, for example DAMAGE_X_6 is 6. Values such as 5 are not defined.
-    /// </summary>
     DAMAGE_BASE = 1,
     DAMAGE_X_2 = 2,
     DAMAGE_X_3 = 3,
@@ -290,12 +290,12 @@ public interface IBNLocalizationSource
     string GetString(string id, BNLocale locale);
 }
 
+/// <summary>
+/// Values are implicit, so TOURNAMENT is 0 and the default. Inserting an entry shifts every
+/// later value.
+/// </summary>
 public enum GameMode
 {
-    /// <summary>
-    /// Values are implicit, so TOURNAMENT is 0 and the default. Inserting an entry shifts every
-    /// later value.
-    /// </summary>
     TOURNAMENT,
     VERSUS,
     CHALLENGES,
