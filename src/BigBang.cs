@@ -150,8 +150,8 @@ public class BigBang : BaseSkill
                                 lastHitTime = Time.time;
                                 Vector3 tmpDirection = area.parent.cacheTrans.position - m_Trans.position;
                                 area.parent.OnGetHit(hitNormal, hit[i].point, tmpDirection.normalized);
-                                Transform tmpTrans = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
-                                tmpTrans.position = hit[i].point;
+                                Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
+                                hitFX.position = hit[i].point;
                             }
                         } else
                         {

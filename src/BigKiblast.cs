@@ -120,8 +120,8 @@ public class BigKiblast : BaseSkill
                                 currentSpd = 30f;
                                 hitTime++;
                                 lastHitTime = Time.time;
-                                Transform tmpTrans = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
-                                tmpTrans.position = hit[i].point;
+                                Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitNormal.hitFx);
+                                hitFX.position = hit[i].point;
                                 area.parent.OnGetHit(hitNormal, m_Trans.position, m_Trans.right);
                                 COLLISION_OBJ.SetActive(true);
                             }
@@ -129,8 +129,8 @@ public class BigKiblast : BaseSkill
                         else if (Time.time - lastHitTime > 0.1f)
                         {                            
                             area.parent.OnGetHit(hitEnd, m_Trans.position, m_Trans.right);
-                            Transform tmpTrans = m_Owner.effectSpam.SpawnPrefab(hitEnd.hitFx);
-                            tmpTrans.position = m_Trans.position;
+                            Transform hitFX = m_Owner.effectSpam.SpawnPrefab(hitEnd.hitFx);
+                            hitFX.position = m_Trans.position;
                             GetDestroy();
                             break;
                         }

@@ -484,9 +484,9 @@ public class PlayerControl : BaseCharacter
             //Phat ra hieu ung hit
             if (thisHitData.hitFx != null)
             {
-                Transform tmpTrans = effectSpam.SpawnPrefab(thisHitData.hitFx);
+                Transform hitFX = effectSpam.SpawnPrefab(thisHitData.hitFx);
                 // The effect is pushed 10 units past the contact point toward the opponent.
-                tmpTrans.position = position + (GetOpDirection() * 10);
+                hitFX.position = position + (GetOpDirection() * 10);
             }
 
             //Play hit sound
@@ -573,8 +573,8 @@ public class PlayerControl : BaseCharacter
             currentState.RefreshState(null);
             if (counterHitData.hitFx != null)
             {
-                Transform tmpTrans = effectSpam.SpawnPrefab(counterHitData.hitFx);
-                tmpTrans.position = position + GetOpDirection();
+                Transform hitFX = effectSpam.SpawnPrefab(counterHitData.hitFx);
+                hitFX.position = position + GetOpDirection();
             }
             return;
         }
