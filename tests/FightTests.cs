@@ -1,4 +1,4 @@
-// The fight jobs: entering the fight, and the player's controls and the transform against the bot.
+// The fight: entering it, and the player's controls and the transform against the bot.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

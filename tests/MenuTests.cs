@@ -1,4 +1,4 @@
-// The menu jobs, each started from the host's MainScene and driven by the host's commands.
+// The menus, each test started from the host's MainScene and driven by the host's commands.
 using System.Linq;
 using Store;
 using PathologicalGames;

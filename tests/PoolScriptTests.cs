@@ -1,4 +1,4 @@
-// The four pool scripts of the first commit, in the host's pool scene: ReallySimpleParticleSpawner
+// The four pool scripts, in the host's pool scene: ReallySimpleParticleSpawner
 // and ParticleWaitTest feed the pool Particles, ReallySimpleAudioSpawner its own pool Audio. The
 // particles go back to the pool when they end, so the pool reuses a few instances.
 using System.IO;
